@@ -1,0 +1,165 @@
+namespace Game6
+{
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// Message box reporting OK or CANCEL through mCallback. Only the close button dismisses the
+    /// screen itself.
+    /// </summary>
+    public class UIGame6TishiPage : UIGame6DialogBase
+    {
+        [SerializeField]
+        private Button mCloseButton;
+
+        [SerializeField]
+        private Button mOkButton;
+
+        [SerializeField]
+        public Button mSingleOkButton;
+
+        [SerializeField]
+        private Button mCancelButton;
+
+        [SerializeField]
+        private Text mTitleText;
+
+        [SerializeField]
+        private Text mContentText;
+
+        public no mCallback;
+
+        private void OnDestroy()
+        {
+            base.OnDestroy();
+            mCloseButton = null;
+            mOkButton = null;
+            mSingleOkButton = null;
+            mCancelButton = null;
+            mTitleText = null;
+            mContentText = null;
+            mCallback = null;
+        }
+
+        private void Start()
+        {
+            base.Start();
+        }
+
+        private void OnEnable()
+        {
+            // Handlers are added on enable and removed on disable, so reactivating the object does
+            // not stack duplicate handlers.
+            mCloseButton.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleCloseEvent));
+            mOkButton.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleOkEvent));
+            mSingleOkButton.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleSingleOkEvent));
+            mCancelButton.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleCancelEvent));
+        }
+
+        public void OpenMessageBox(nm type, string title, string content, no callback)
+        {
+            // This replaces any earlier callback. Null is accepted because every handler checks
+            // before invoking it.
+            mCallback = callback;
+            mTitleText.text = title;
+            mContentText.text = content;
+            // Any type other than the three handled here leaves button visibility as the previous
+            // call set it.
+            if (type == nm.enMessageBoxType_OK)
+            {
+                mOkButton.gameObject.SetActive(false);
+                mCancelButton.gameObject.SetActive(false);
+                mSingleOkButton.gameObject.SetActive(true);
+            }
+            else if (type == nm.enMessageBoxType_OK_CANCEL)
+            {
+                mOkButton.gameObject.SetActive(true);
+                mCancelButton.gameObject.SetActive(true);
+                mSingleOkButton.gameObject.SetActive(false);
+            }
+            else if (type == nm.enMessageBoxType_OK_NO_CLOSE)
+            {
+                // This type hides the close button, and no branch shows it again. It stays hidden
+                // for later calls on the same instance.
+                mOkButton.gameObject.SetActive(false);
+                mCancelButton.gameObject.SetActive(false);
+                mSingleOkButton.gameObject.SetActive(true);
+                mCloseButton.gameObject.SetActive(false);
+            }
+        }
+
+        private void OnDisable()
+        {
+            mCloseButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(HandleCloseEvent));
+            mOkButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(HandleOkEvent));
+            mSingleOkButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(HandleSingleOkEvent));
+            mCancelButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(HandleCancelEvent));
+        }
+
+        private void HandleOkEvent()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            // OK and single OK report the same result. Neither one closes the box, so the callback
+            // must close it if needed.
+            if (mCallback != null)
+            {
+                mCallback(nn.OK);
+            }
+        }
+
+        private void HandleCloseEvent()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            // Closing never invokes the callback, so the caller receives neither OK nor CANCEL.
+            mt.baq(UIGame6Config.S_GAME6_TISHIPAGE);
+        }
+
+        private void HandleSingleOkEvent()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            if (mCallback != null)
+            {
+                mCallback(nn.OK);
+            }
+        }
+
+        private void HandleCancelEvent()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            if (mCallback != null)
+            {
+                mCallback(nn.CANCEL);
+            }
+        }
+
+        /// <summary>
+        /// Same behaviour as OpenMessageBox: it replaces the callback, and unhandled types keep the
+        /// earlier button visibility.
+        /// </summary>
+        public void ShowMessageBox(nm type, string title, string content, no callback)
+        {
+            mCallback = callback;
+            mTitleText.text = title;
+            mContentText.text = content;
+            if (type == nm.enMessageBoxType_OK)
+            {
+                mOkButton.gameObject.SetActive(false);
+                mCancelButton.gameObject.SetActive(false);
+                mSingleOkButton.gameObject.SetActive(true);
+            }
+            else if (type == nm.enMessageBoxType_OK_CANCEL)
+            {
+                mOkButton.gameObject.SetActive(true);
+                mCancelButton.gameObject.SetActive(true);
+                mSingleOkButton.gameObject.SetActive(false);
+            }
+            else if (type == nm.enMessageBoxType_OK_NO_CLOSE)
+            {
+                mOkButton.gameObject.SetActive(false);
+                mCancelButton.gameObject.SetActive(false);
+                mSingleOkButton.gameObject.SetActive(true);
+                mCloseButton.gameObject.SetActive(false);
+            }
+        }
+    }
+}
