@@ -180,9 +180,9 @@ public class UIBroadcastForVertical : MonoBehaviour
         {
             if (values.Length >= 2)
             {
-                if (UIGame6Root.Instance != null)
+                if (UIGame6Root.GetInstance() != null)
                 {
-                    UIGame6Root.Instance.SetBroadcastInfo(values[1]);
+                    UIGame6Root.GetInstance().SetBroadcastInfo(values[1]);
                 }
             }
         }
@@ -265,9 +265,9 @@ public class UIBroadcastForVertical : MonoBehaviour
         {
             if (values.Length >= 2)
             {
-                if (UIGame6Root.Instance != null)
+                if (UIGame6Root.GetInstance() != null)
                 {
-                    UIGame6Root.Instance.SetBroadcastInfo(values[1]);
+                    UIGame6Root.GetInstance().SetBroadcastInfo(values[1]);
                 }
             }
         }

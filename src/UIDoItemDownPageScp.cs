@@ -84,11 +84,11 @@ internal class UIDoItemDownPageScp : MonoBehaviour
 		RectTransform mask = null;
 		var state = getDisplayPosition (display);
 
-		if (state == UIWhirlScp.WhirlState.Horizontal)
+		if (state == UIWhirlScp.Direction.Horizontal)
 		{
 			mask = m_DisareaTfH;
 		}
-		else if(state == UIWhirlScp.WhirlState.Vertical)
+		else if(state == UIWhirlScp.Direction.Vertical)
 		{
 			mask = m_DisareaTfV;
 		}
@@ -146,9 +146,9 @@ internal class UIDoItemDownPageScp : MonoBehaviour
 	#endregion
 
 
-	private UIWhirlScp.WhirlState getDisplayPosition(GameObject display)
+	private UIWhirlScp.Direction getDisplayPosition(GameObject display)
 	{
-		var state = UIWhirlScp.WhirlState.Horizontal;
+		var state = UIWhirlScp.Direction.Horizontal;
 		Transform tf = display.transform.parent;
 		int count = 0;
 		int limit = 50;
@@ -157,10 +157,10 @@ internal class UIDoItemDownPageScp : MonoBehaviour
 		// 50 levels. When neither is found, it falls back to the horizontal layout.
 		while(tf != null && count++ < limit) {
 			if(tf.name.EndsWith("_h")) {
-				state = UIWhirlScp.WhirlState.Horizontal;
+				state = UIWhirlScp.Direction.Horizontal;
 				break;
 			}else if(tf.name.EndsWith("_v")) {
-				state = UIWhirlScp.WhirlState.Vertical;
+				state = UIWhirlScp.Direction.Vertical;
 				break;
 			}
 			tf = tf.parent;

@@ -164,7 +164,7 @@ public class UIGame4Player : MonoBehaviour
         {
             mSitdownRootObj.gameObject.SetActive(true);
             //设置坐下按钮是否可以点击
-            if (LMMonoSingleton<LoginManager>.GetInstance().GetLoginInfo().coin < UIGame4Root.GetInstance().GetMinBet() * 2)
+            if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin < UIGame4Root.GetInstance().GetMinBet() * 2)
             {
                 mSitdownButton.enabled = true;
                 // Find returns null if the child named "jiantou" is missing from the hierarchy,
@@ -228,25 +228,25 @@ public class UIGame4Player : MonoBehaviour
     {
         // The room's private Texas settings (minimum and maximum buy-in) come from a JSON string
         // in the room-enter reply. They are parsed on every click.
-        ClientProto.SC_CMD_ROOM_ENTER_body mCreateBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomInfo();
+        ClientProto.SC_CMD_ROOM_ENTER_body mCreateBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo();
 
         ClientProto.FixRoomTexasInfo mFixRoomTexasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(mCreateBody.roomInfo.fixRoomPrivate);
         
         // A player below the room's minimum buy-in gets a tip and no buy-in page. That means no
         // click sound and no seat request.
-        if (LMMonoSingleton<LoginManager>.GetInstance().GetLoginInfo().coin < mFixRoomTexasInfo.minGold)
+        if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin < mFixRoomTexasInfo.minGold)
         {
-            UIGame4Root.GetInstance().ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(RENNOLIA.LangKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+            UIGame4Root.GetInstance().ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
             return;
         }
         Debug.Log("坐下:" + mChairID);
         LMMonoSingleton<SoundManager>.GetInstance().PlayButtonSound(UEnumDefine.SoundType.Button);
 
-        long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().GetLoginInfo().coin;
+        long playerCoin = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin;
 
         // Sitting down only opens the buy-in page with this seat's chair and room ids. The seat UI
         // changes later, when SetPlayerData is called with the member.
-        GameObject tGameObject = MenuMgr.PushMenu(MenuMgr.GetTakeCoinPage(), false);
+        GameObject tGameObject = UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false);
         if (tGameObject != null)
         {
             UITakeCoinPage tUITakeCoinPage = tGameObject.GetComponent<UITakeCoinPage>();
@@ -583,7 +583,7 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerGame.ClearWatchChipFly();
+                mUIGame4PlayerPokerWatch.ClearWatchChipFly();
             }
         }
     }
@@ -856,7 +856,7 @@ public class UIGame4Player : MonoBehaviour
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerGame.gameObject.SetActive(false);
+                mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
             }
 
             if (mMode == UEnumDefine.PlayerMode.enPlayerMode_Game)

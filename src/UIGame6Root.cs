@@ -157,6 +157,19 @@ public class UIGame6Root : MonoBehaviour
         return _instance;
     }
 
+    public static UIGame6Root Instance
+    {
+        get { return GetInstance(); }
+    }
+
+    /// <summary>
+    /// The broadcast banner hands over the room part of a game-6 broadcast; it shows as a tip.
+    /// </summary>
+    public void SetBroadcastInfo(string info)
+    {
+        ShowMessagePop(info);
+    }
+
     /// <summary>
     /// Sub-command 8 is sent with an empty bet body.
     /// </summary>
@@ -1191,7 +1204,7 @@ public class UIGame6Root : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
         LMMonoSingleton<GameManager>.GetInstance().SetExitPage(ConfigPage.enFunc_SevenPage);
         LMMonoSingleton<GameManager>.GetInstance().SetExitGameId(GameId);
-        ShowMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_NOTICE_TITLE),
+        ShowMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_NOTICE_TITLE),
             LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_ESCAPE_TABLE), MessageBoxCallback);
     }
 

@@ -81,7 +81,7 @@ namespace Game6
         /// </summary>
         private void SetPgAct(bool page1, bool page2, bool page3, bool page4)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(LMMonoSingleton<LocManager>.GetInstance().buz(bi.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
             mPg1.SetActive(page1);
             mPg2.SetActive(page2);
             mPg3.SetActive(page3);
@@ -102,8 +102,8 @@ namespace Game6
         /// </summary>
         private void Close()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(LMMonoSingleton<LocManager>.GetInstance().buz(bi.SevenPoker_CLICK));
-            mt.baq(UIGame6Config.S_GAME6_RULERPAGE);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
+            UIBase.HideWindow(UIGame6Config.S_GAME6_RULERPAGE);
         }
     }
 }

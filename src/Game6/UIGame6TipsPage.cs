@@ -42,7 +42,7 @@ namespace Game6
             // This uses scaled time, so a time scale of zero pauses the countdown.
             if (Time.time - mStartPlayTime > mCloseCD)
             {
-                mt.baq(UIGame6Config.S_GAME6_TIPSPAGE);
+                UIBase.HideWindow(UIGame6Config.S_GAME6_TIPSPAGE);
             }
         }
 

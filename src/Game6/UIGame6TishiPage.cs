@@ -27,7 +27,7 @@ namespace Game6
         [SerializeField]
         private Text mContentText;
 
-        public no mCallback;
+        public MessageBoxDelegate mCallback;
 
         private void OnDestroy()
         {
@@ -56,7 +56,7 @@ namespace Game6
             mCancelButton.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleCancelEvent));
         }
 
-        public void OpenMessageBox(nm type, string title, string content, no callback)
+        public void OpenMessageBox(MessageBoxType type, string title, string content, MessageBoxDelegate callback)
         {
             // This replaces any earlier callback. Null is accepted because every handler checks
             // before invoking it.
@@ -65,19 +65,19 @@ namespace Game6
             mContentText.text = content;
             // Any type other than the three handled here leaves button visibility as the previous
             // call set it.
-            if (type == nm.enMessageBoxType_OK)
+            if (type == MessageBoxType.enMessageBoxType_OK)
             {
                 mOkButton.gameObject.SetActive(false);
                 mCancelButton.gameObject.SetActive(false);
                 mSingleOkButton.gameObject.SetActive(true);
             }
-            else if (type == nm.enMessageBoxType_OK_CANCEL)
+            else if (type == MessageBoxType.enMessageBoxType_OK_CANCEL)
             {
                 mOkButton.gameObject.SetActive(true);
                 mCancelButton.gameObject.SetActive(true);
                 mSingleOkButton.gameObject.SetActive(false);
             }
-            else if (type == nm.enMessageBoxType_OK_NO_CLOSE)
+            else if (type == MessageBoxType.enMessageBoxType_OK_NO_CLOSE)
             {
                 // This type hides the close button, and no branch shows it again. It stays hidden
                 // for later calls on the same instance.
@@ -98,37 +98,37 @@ namespace Game6
 
         private void HandleOkEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
             // OK and single OK report the same result. Neither one closes the box, so the callback
             // must close it if needed.
             if (mCallback != null)
             {
-                mCallback(nn.OK);
+                mCallback(MessageBoxResult.enMessageBoxResult_OK);
             }
         }
 
         private void HandleCloseEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
             // Closing never invokes the callback, so the caller receives neither OK nor CANCEL.
-            mt.baq(UIGame6Config.S_GAME6_TISHIPAGE);
+            UIBase.HideWindow(UIGame6Config.S_GAME6_TISHIPAGE);
         }
 
         private void HandleSingleOkEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
             if (mCallback != null)
             {
-                mCallback(nn.OK);
+                mCallback(MessageBoxResult.enMessageBoxResult_OK);
             }
         }
 
         private void HandleCancelEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
             if (mCallback != null)
             {
-                mCallback(nn.CANCEL);
+                mCallback(MessageBoxResult.enMessageBoxResult_CANCEL);
             }
         }
 
@@ -136,24 +136,24 @@ namespace Game6
         /// Same behaviour as OpenMessageBox: it replaces the callback, and unhandled types keep the
         /// earlier button visibility.
         /// </summary>
-        public void ShowMessageBox(nm type, string title, string content, no callback)
+        public void ShowMessageBox(MessageBoxType type, string title, string content, MessageBoxDelegate callback)
         {
             mCallback = callback;
             mTitleText.text = title;
             mContentText.text = content;
-            if (type == nm.enMessageBoxType_OK)
+            if (type == MessageBoxType.enMessageBoxType_OK)
             {
                 mOkButton.gameObject.SetActive(false);
                 mCancelButton.gameObject.SetActive(false);
                 mSingleOkButton.gameObject.SetActive(true);
             }
-            else if (type == nm.enMessageBoxType_OK_CANCEL)
+            else if (type == MessageBoxType.enMessageBoxType_OK_CANCEL)
             {
                 mOkButton.gameObject.SetActive(true);
                 mCancelButton.gameObject.SetActive(true);
                 mSingleOkButton.gameObject.SetActive(false);
             }
-            else if (type == nm.enMessageBoxType_OK_NO_CLOSE)
+            else if (type == MessageBoxType.enMessageBoxType_OK_NO_CLOSE)
             {
                 mOkButton.gameObject.SetActive(false);
                 mCancelButton.gameObject.SetActive(false);

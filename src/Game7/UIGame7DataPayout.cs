@@ -35,7 +35,7 @@ namespace Game7
             switch (CurType)
             {
                 case PayoutOrLimit.Payout:
-                    text = LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_VALUE);
+                    text = LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_VALUE);
                     // The localised template holds "{0}" and "{1}" placeholders, filled by plain
                     // string replacement rather than string.Format, so other braces in the text
                     // are left alone.
@@ -66,35 +66,35 @@ namespace Game7
             // shows no rows.
             if (a.straight != null && a.straight.Length == 2 && a.straight[1] != 0f)
             {
-                CreateItem(a.straight, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
+                CreateItem(a.straight, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
             }
             if (a.redblack != null && a.redblack.Length == 2 && a.redblack[1] != 0f)
             {
-                CreateItem(a.redblack, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
+                CreateItem(a.redblack, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
             }
             if (a.smallbig != null && a.smallbig.Length == 2 && a.smallbig[1] != 0f)
             {
-                CreateItem(a.smallbig, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
+                CreateItem(a.smallbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
             }
             if (a.evenodd != null && a.evenodd.Length == 2 && a.evenodd[1] != 0f)
             {
-                CreateItem(a.evenodd, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_EVENODD));
+                CreateItem(a.evenodd, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
             }
             if (a.dozen != null && a.dozen.Length == 2 && a.dozen[1] != 0f)
             {
-                CreateItem(a.dozen, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_DOZEN));
+                CreateItem(a.dozen, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
             }
             if (a.head != null && a.head.Length == 2 && a.head[1] != 0f)
             {
-                CreateItem(a.head, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_HEAD));
+                CreateItem(a.head, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
             }
             if (a.evenoddbig != null && a.evenoddbig.Length == 2 && a.evenoddbig[1] != 0f)
             {
-                CreateItem(a.evenoddbig, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
+                CreateItem(a.evenoddbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
             }
             if (a.evenoddsmall != null && a.evenoddsmall.Length == 2 && a.evenoddsmall[1] != 0f)
             {
-                CreateItem(a.evenoddsmall, b, c, LMMonoSingleton<LocManager>.GetInstance().bui(k.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
+                CreateItem(a.evenoddsmall, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
             }
         }
 

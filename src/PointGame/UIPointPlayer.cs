@@ -710,6 +710,7 @@ namespace PointGame
 
         public void RemoveAllChip()
         {
+            mPlayerStartUpChip.RemoveAllChip();
         }
 
         public void RecycleAllSelfPlayerChip()
@@ -726,6 +727,7 @@ namespace PointGame
 
         public void PlayChipAnimation(UIPointPlayerChip.ChipData chipData, bool bRecycle = false)
         {
+            mPlayerStartUpChip.PlayChipAnimation(chipData, bRecycle);
         }
 
         /// <summary>
@@ -1132,7 +1134,7 @@ namespace PointGame
         #region 站起 坐下相关
         private void InviteFriendBtn()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().play(LocManager.GetInstance().getText(SoundKey.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LocManager.GetInstance().GetVoiceByKey(VoiceKey.DOMINO_CLICK));
             Debug.Log("邀请好友");
         }
 
@@ -1142,26 +1144,26 @@ namespace PointGame
         /// </summary>
         private void SitDownClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterIoad = LobbyManager.GetInstance().getEnterPoint();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterIoad = LobbyManager.GetInstance().GetRoomEnterInfo();
             // The room's limits are read from the fixRoomPrivate JSON of the entered room.
             DominoProto.FixRoomTexasInfo fixInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(enterIoad.roomInfo.fixRoomPrivate);
 
-            if (LoginManager.GetInstance().getUserData().coin < fixInfo.minGold)
+            if (LoginManager.GetInstance().mAccountBaseInfo.coin < fixInfo.minGold)
             {
-                RootForPointGame.php().YGBackTips(LocManager.GetInstance().getText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForPointGame.php().YGBackTips(LocManager.GetInstance().GetText(TextForKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
 
             Debug.Log("坐下:" + mChairID);
-            LMMonoSingleton<SoundManager>.GetInstance().play(LocManager.GetInstance().getText(SoundKey.DOMINO_CLICK));
-            long lMyGold = LoginManager.GetInstance().getUserData().coin;
-            GameObject tempObj = UISystem.Get(UIID.UI_ID_PAGE_TAKE_COIN_ROOM, false);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LocManager.GetInstance().GetVoiceByKey(VoiceKey.DOMINO_CLICK));
+            long lMyGold = LoginManager.GetInstance().mAccountBaseInfo.coin;
+            GameObject tempObj = UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false);
             if (tempObj != null)
             {
                 UITakeCoinPage ret = tempObj.GetComponent<UITakeCoinPage>();
                 if (ret != null)
                 {
-                    ret.ResetInfo(lMyGold, fixInfo.minGold, fixInfo.maxGold, enterIoad.gameid, mRoomID, 1, mChairID, true, 0L);
+                    ret.SetTakeCoinPage(lMyGold, fixInfo.minGold, fixInfo.maxGold, enterIoad.gameid, mRoomID, 1, mChairID, true, 0L);
                 }
             }
             // The sit number is taken from the seat object's name. For "PlayerInfo_0 (3)", the
@@ -1235,7 +1237,7 @@ namespace PointGame
                 this.mSitdownRootObj.gameObject.SetActive(true);
 
                 // The coin threshold here is twice the current ante.
-                if (LoginManager.GetInstance().getUserData().coin < RootForPointGame.php().GetCurAntes() * 2)
+                if (LoginManager.GetInstance().mAccountBaseInfo.coin < RootForPointGame.php().GetCurAntes() * 2)
                 {
                     mSitdownButton.enabled = true;
                 }

@@ -1,0 +1,4 @@
+public enum ConfigPage
+{
+    enFunc_SevenPage,
+}

@@ -1,0 +1,7 @@
+namespace Game42
+{
+    public enum SoundKeyName
+    {
+        PLAYER_LAST5S,
+    }
+}

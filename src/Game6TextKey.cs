@@ -1,0 +1,7 @@
+public enum Game6TextKey
+{
+    KEY_GAME6_INFO_SCALE,
+    KEY_GAME6_INFO_ROOM,
+    KEY_GAME6_INFO_PALYING,
+    KEY_GAME6_REVERT_OVER,
+}

@@ -1,0 +1,7 @@
+namespace Game7
+{
+    public enum GameScence
+    {
+        STATUS_START
+    }
+}

@@ -1,0 +1,5 @@
+public enum MessageBoxResult
+{
+    enMessageBoxResult_OK,
+    enMessageBoxResult_CANCEL,
+}

@@ -1,0 +1,8 @@
+namespace PointGame
+{
+    public enum enPlayerMode
+    {
+        enPlayerMode_Game,
+        enPlayerMode_Watch,
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+
+namespace ClientProto
+{
+    public enum _MsgCode
+    {
+        CMD_LOGIN = 1,
+        CMD_ROOM_ENTER = 2,
+        CMD_GAME_MESSAGE = 3,
+        CMD_BROADCAST = 4,
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_ENTER_body
+    {
+        public bool isReconnect;
+        public string gameid;
+        public string roomid;
+        public FixRoomInfo roomInfo;
+    }
+
+    [Serializable]
+    public class FixRoomInfo
+    {
+        public string fixRoomPrivate;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_BACKLOBBY
+    {
+        public int cmd;
+    }
+
+    [Serializable]
+    public class RoomMember
+    {
+        public string id;
+        public string name;
+        public string icon;
+        public int chair;
+        public bool bReady;
+        public long jetton;
+    }
+
+    [Serializable]
+    public class FixRoomTexasInfo
+    {
+        public long minGold;
+        public long maxGold;
+    }
+}

@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+// The window manager: each window is the prefab "Prefabs/UI/<name>", instantiated once and kept by name.
+public static class UIBase
+{
+    public const string UI_SHOW_WAITING = "UIShowWaiting";
+    public const string UI_SHOW_WAITING_BALANCE = "UIShowWaitingBalance";
+    public const string UI_SHOW_TIP = "UIShowTip";
+    public const string UI_TAKE_COIN_PAGE = "UITakeCoinPage";
+    public const string UI_BANK_PAGE = "UIBankPage";
+    public const string UI_BANK_PAGE_VERTICAL = "UIBankPageForVertical";
+    public const string UI_BANK_GARTARO_PAGE = "UIBankGartaroPage";
+
+    static readonly Dictionary<string, GameObject> mWindows = new Dictionary<string, GameObject>();
+
+    public static GameObject SetVisible(string name, bool flag)
+    {
+        GameObject window;
+        if (!mWindows.TryGetValue(name, out window) || window == null)
+        {
+            GameObject prefab = Resources.Load<GameObject>("Prefabs/UI/" + name);
+            if (prefab == null)
+            {
+                Debug.LogError("no window " + name);
+                return null;
+            }
+            window = Object.Instantiate(prefab);
+            window.name = name;
+            mWindows[name] = window;
+        }
+        window.SetActive(true);
+        return window;
+    }
+
+    public static void HideWindow(string name)
+    {
+        GameObject window;
+        if (mWindows.TryGetValue(name, out window) && window != null)
+        {
+            window.SetActive(false);
+        }
+    }
+
+    // The bank page that asks for the rules is the vertical one.
+    public static string GetGameBankName()
+    {
+        return LoginManager.IsBankRequireRule ? UI_BANK_PAGE_VERTICAL : UI_BANK_PAGE;
+    }
+
+    public static string GetGameBankGartaroName()
+    {
+        return UI_BANK_GARTARO_PAGE;
+    }
+
+    public static void SendMessageWS(ClientProto._MsgCode code, string gameId, int subCmd, string content)
+    {
+        NetworkHandler.SendGameMessage(code, gameId, subCmd, content);
+    }
+}

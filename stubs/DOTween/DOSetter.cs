@@ -1,0 +1,5 @@
+// Stand-in for DOTween.
+namespace DG.Tweening
+{
+    public delegate void DOSetter<in T>(T pNewValue);
+}

@@ -1,0 +1,10 @@
+// Stand-in for DOTween.
+namespace DG.Tweening
+{
+    public enum Ease
+    {
+        Linear,
+        OutQuad,
+        InOutQuint
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for DOTween.
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public static class ShortcutExtensions46
+    {
+        public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
+        {
+            DOSetter<float> setter = x => target.anchoredPosition = new Vector2(x, target.anchoredPosition.y);
+            return ShortcutExtensions.Single(target, () => target.anchoredPosition.x, setter, endValue, duration, snapping);
+        }
+    }
+}

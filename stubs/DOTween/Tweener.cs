@@ -1,0 +1,7 @@
+// Stand-in for DOTween.
+namespace DG.Tweening
+{
+    public abstract class Tweener : Tween
+    {
+    }
+}

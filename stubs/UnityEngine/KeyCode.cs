@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine.
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        Escape = 27
+    }
+}

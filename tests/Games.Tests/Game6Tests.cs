@@ -1,0 +1,597 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using System.Threading;
+using ClientProto;
+using Example;
+using Game6;
+using GameServerStandIn;
+using Poker7Proto;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class Game6Tests
+{
+    private const string ME = "p1";
+    private const int PORT = 19106;
+
+    private static Transform sRoom;
+
+    // The room as the server describes it: blind 10, 100 cash a chip, one seat at sequence 10.
+    private static PveRoomPoker7Info Room(string playerId, enGameState state, int seq = 10, long credit = 500, int fullSet = 3)
+    {
+        return new PveRoomPoker7Info
+        {
+            blind = 10,
+            coinToCash = 100,
+            callInCoin = 1000,
+            gameStatus = new SC_SUBS_GAME_STATUS
+            {
+                logicSeq = seq,
+                gameStatus = state,
+                gameUniqueId = 42,
+                mWinGet = new[] { 5000, 4000, 3000, 2000 },
+                fullSet = 0,
+                nowPlayer = new ChairStatus
+                {
+                    playerid = playerId,
+                    playerNickName = "Ann",
+                    holeCards = new[] { 1, 17, 33, 49 },
+                    totalJetton = credit,
+                    allPacketJetton = 9000,
+                    betLists = new[] { 10, 20, 0, 0 },
+                    fullSet = fullSet,
+                },
+            },
+        };
+    }
+
+    private static void SetRoom(PveRoomPoker7Info room, bool reconnect)
+    {
+        LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnterInfo(new SC_CMD_ROOM_ENTER_body
+        {
+            gameid = "6",
+            roomid = "R1",
+            isReconnect = reconnect,
+            roomInfo = new FixRoomInfo { fixRoomPrivate = JsonUtility.ToJson(room) },
+        });
+    }
+
+    // The game6 scene after GameStart has entered the room with this account.
+    private static UIGame6Root Enter(PveRoomPoker7Info room, AccountBaseInfo account = null)
+    {
+        sRoom = Game6Scene.Build().transform;
+        LMMonoSingleton<LoginManager>.GetInstance().SetAccount(account ?? new AccountBaseInfo { id = ME, coin = 777, openShowAndBank = true, bankUrl = "bank" });
+        SetRoom(room, false);
+        EngineLoop.RunFrame();
+        return UIGame6Root.GetInstance();
+    }
+
+    private static void Post(int subCmd, Action<Poker7GameMessage> fill)
+    {
+        var msg = new Poker7GameMessage { subCmd = subCmd };
+        fill(msg);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(9, msg);
+        EngineLoop.RunFrame();
+    }
+
+    private static SC_SUBS_COMP_CARDS_RES Result(int seq, int cardType, long winJetton, long murniWin = 0)
+    {
+        return new SC_SUBS_COMP_CARDS_RES
+        {
+            logicSeq = seq,
+            cardType = cardType,
+            cardList = new[] { 1, 17, 33, 49, 2, 3, 4 },
+            ShowKeyCard = new[] { 1, 17, 33, 49 },
+            nowPlayer = new ChairStatus { playerid = ME, totalJetton = 490 + winJetton, winJetton = winJetton, murniWin = murniWin },
+        };
+    }
+
+    private static GameObject Obj(string path)
+    {
+        return sRoom.Find(path).gameObject;
+    }
+
+    private static bool Shown(string path)
+    {
+        return Obj(path).activeSelf;
+    }
+
+    private static string TextOf(string path)
+    {
+        return Obj(path).GetComponent<Text>().text;
+    }
+
+    private static string SpriteOf(string path)
+    {
+        Sprite sprite = Obj(path).GetComponent<Image>().sprite;
+        return sprite == null ? null : sprite.name;
+    }
+
+    private static void Click(string path)
+    {
+        Obj(path).GetComponent<Button>().onClick.Invoke();
+        EngineLoop.RunFrame();
+    }
+
+    private static Transform Window(string name)
+    {
+        GameObject window = EngineLoop.SceneRoots.FirstOrDefault(r => r != null && r.name == name && r.activeSelf);
+        return window == null ? null : window.transform;
+    }
+
+    private static string Captured(Action action)
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    // The server stand-in on a test port with the client connected to it; it keeps what arrives.
+    private sealed class Server : IDisposable
+    {
+        private readonly GameServer mServer = new GameServer();
+        private readonly BlockingCollection<string> mFrames = new BlockingCollection<string>();
+
+        public Server()
+        {
+            mServer.Received += frame => mFrames.Add(frame);
+            mServer.Start(PORT);
+            NetworkHandler.Connect("ws://127.0.0.1:" + PORT + "/");
+            Stopwatch watch = Stopwatch.StartNew();
+            while (mServer.ClientCount == 0 && watch.ElapsedMilliseconds < 5000)
+            {
+                Thread.Sleep(10);
+            }
+        }
+
+        public JsonElement Next()
+        {
+            string frame;
+            Assert.True(mFrames.TryTake(out frame, 5000), "no frame arrived");
+            return JsonDocument.Parse(frame).RootElement;
+        }
+
+        // The next frame is a game message with this sub-command; its content.
+        public string NextGame(int subCmd)
+        {
+            JsonElement frame = Next();
+            Assert.Equal((int)_MsgCode.CMD_GAME_MESSAGE, frame.GetProperty("cmd").GetInt32());
+            Assert.Equal("6", frame.GetProperty("gameid").GetString());
+            Assert.Equal(subCmd, frame.GetProperty("subCmd").GetInt32());
+            return frame.GetProperty("content").GetString();
+        }
+
+        public void Dispose()
+        {
+            mServer.Stop();
+        }
+    }
+
+    [Theory]
+    [InlineData(ME, UIGame6Root.GameState.Player)]
+    [InlineData("p2", UIGame6Root.GameState.Watcher)]
+    [InlineData(null, UIGame6Root.GameState.NoPlayer)]
+    public void EnteringTheRoomShowsTheSeatAsPlayerWatcherOrEmpty(string playerId, UIGame6Root.GameState expected)
+    {
+        EngineLoop.Reset();
+        UIGame6Root room = Enter(Room(playerId, enGameState.enGameState_waitBet_1));
+
+        Assert.Equal(expected, room.mCurGameState);
+        Assert.Equal("Room R1", TextOf("mRoomIdText"));
+        Assert.Equal("NO.00000042", TextOf("mUniqueIdText"));
+        Assert.Equal("500", TextOf("mGameChips/mCreditText"));
+        Assert.Equal("5000", TextOf("mGameChips/mJappyTexts_0"));
+        Assert.Equal("Scale: 1 chip = 100 cash", TextOf(Window("UIGame6TipsPage").Find("mContentImage/mContentText")));
+        bool player = expected == UIGame6Root.GameState.Player;
+        Assert.Equal(player, Shown("mGameChips/mCashRoot"));
+        Assert.Equal(player, Shown("mUserBar/mBetButton"));
+        Assert.Equal(player, Shown("mUserBar/mCoinInButton"));
+        Assert.Equal(expected == UIGame6Root.GameState.Watcher, Shown("mViewModeText"));
+        Assert.Equal(expected == UIGame6Root.GameState.NoPlayer, Shown("mTishiText"));
+        Assert.True(Shown("mCardPokerRoot/mCardPoker/mLogo"));
+        Assert.Equal("1D", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_0"));
+        Assert.Equal("1S", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_3"));
+        Assert.False(Shown("mCardPokerRoot/mCardPoker/mCardImages_4"));
+        // The seat's own FUL card; an empty seat shows the room's, where 0 stands for 1.
+        Assert.Equal(playerId == null ? "1" : "3", TextOf("mGameChips/mFulText"));
+    }
+
+    private static string TextOf(Transform tf)
+    {
+        return tf.GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void AGameMessageSequenceDealsAndSettlesARound()
+    {
+        EngineLoop.Reset();
+        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_notStart));
+        EngineLoop.Run(2f);
+        Assert.Equal("mAllCardsSpt_0", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_0"));
+
+        Post(9, m => m.gameStart = new SC_SUBS_GAME_START
+        {
+            logicSeq = 11,
+            gameStatus = enGameState.enGameState_waitBet_1,
+            gameUniqueId = 43,
+            murniWinGet = new[] { 800, 700, 600, 500, 400, 300, 200, 100, 50, 20 },
+            nowPlayer = new ChairStatus { playerid = ME, totalJetton = 500, holeCards = new int[0] },
+        });
+        Assert.True(Shown("mCardPokerRoot/mCardPoker/mLogo"));
+        Assert.True(Shown("mUserBar/mBetButton"));
+        Assert.Equal("500", TextOf("mGameChips/mPrizeTexts_3"));
+
+        Post(4, m => m.sendBet = new SC_SUBS_SEND_BET
+        {
+            logicSeq = 12, betType = 5, betLists = new[] { 10, 0, 0, 0 }, totalJetton = 490, allPacketJetton = 9000,
+            mGameState = 1, murniWinGet = new[] { 800, 700, 600, 500, 400, 300, 200, 100, 50, 20 },
+        });
+        EngineLoop.Run(1.2f);
+        Assert.Equal("10", TextOf("mGameChips/mChipsCountTexts_0"));
+        Assert.Equal("490", TextOf("mGameChips/mCreditText"));
+
+        Post(6, m => m.sendHandCard = new SC_SUBS_SEND_HAND_CARD { logicSeq = 13, cardList = new[] { 1, 17, 33, 49, 2, 3, 4 } });
+        EngineLoop.Run(3f);
+        Assert.False(Shown("mCardPokerRoot/mCardPoker/mCardImages_6"));
+        EngineLoop.Run(4f);
+        Assert.Equal("4D", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_6"));
+        Assert.Equal("mLYMManAry_3", SpriteOf("mSprotPokerRoot/mSprotPoker/mCardImages_3"));
+
+        string output = Captured(() =>
+        {
+            Post(8, m => m.compCardsNormal = Result(14, 7, 200));
+            Assert.True(Shown("mStopWinButoon"));
+            Assert.Equal("mAllCardsSpt_0", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_4"));
+            EngineLoop.Run(5f);
+        });
+        Assert.Equal("4D", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_6"));
+        Assert.True(Shown("mCardPokerRoot/mCardPoker/mCardImages_0/mWinMarks_0"));
+        Assert.False(Shown("mCardPokerRoot/mCardPoker/mCardImages_4/mWinMarks_4"));
+        Assert.Equal("4K", TextOf("mGameChips/mWinRoot/mWinTypeText"));
+        Assert.Equal("200", TextOf("mGameChips/mPrizeTexts_3"));
+        Assert.Equal("690", TextOf("mGameChips/mCreditText"));
+        Assert.Contains("[audio] play m4kAudioClip", output);
+        Assert.Equal(14, room.GetLogicSeq());
+    }
+
+    [Fact]
+    public void AnOutOfSequenceMessageRevertsTheGameAndTheReconnectRecoversIt()
+    {
+        EngineLoop.Reset();
+        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        using (var server = new Server())
+        {
+            // 10 accepts 10..12; 13 is a message lost in between.
+            Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 13, card = 9 });
+            Assert.Equal(-1, room.GetLogicSeq());
+            Assert.Equal("3", TextOf("mGameChips/mFulText"));
+            JsonElement revert = server.Next();
+            Assert.Equal((int)_MsgCode.CMD_ROOM_ENTER, revert.GetProperty("cmd").GetInt32());
+            Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 11, card = 9 });
+            Assert.Equal("3", TextOf("mGameChips/mFulText"));
+
+            SetRoom(Room(ME, enGameState.enGameState_waitBet_1, 25, 480, 5), true);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(14, null);
+            EngineLoop.RunFrame();
+            Assert.Equal(25, room.GetLogicSeq());
+            Assert.Equal("480", TextOf("mGameChips/mCreditText"));
+            Assert.Equal("You are back at the table. The round you left is over.", TextOf(Window("UIGame6TipsPage").Find("mContentImage/mContentText")));
+
+            // A reconnect that brings the sequence already held leaves the view alone.
+            SetRoom(Room(ME, enGameState.enGameState_waitBet_1, 25, 470, 5), true);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(14, null);
+            EngineLoop.RunFrame();
+            Assert.Equal("480", TextOf("mGameChips/mCreditText"));
+        }
+    }
+
+    [Fact]
+    public void EachPlayerActionSendsItsFrame()
+    {
+        EngineLoop.Reset();
+        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        using (var server = new Server())
+        {
+            Click("mUserBar/mBetButton");
+            Assert.Equal("{\"betType\":5}", server.NextGame(4));
+            Assert.Equal(11, room.GetLogicSeq());
+            Assert.True(Window(UIBase.UI_SHOW_WAITING) != null);
+            Click("mUserBar/mSeeButton");
+            Assert.Equal("{\"betType\":3}", server.NextGame(4));
+            Click("mUserBar/mCoinInButton");
+            Assert.Equal("{\"nowCoin\":500,\"callCoinCount\":1}", server.NextGame(1));
+            Click("mUserBar/mCoinOutButton");
+            Assert.Equal("{\"nowCoin\":500,\"callCoinCount\":1}", server.NextGame(2));
+
+            Click("mUserBar/mFulButton");
+            Transform ful = Window(UIGame6Config.S_GAME6_EDITFULPAGE);
+            Assert.Equal("3", TextOf(ful.Find("mValueText")));
+            ful.Find("mMinusButton").GetComponent<Button>().onClick.Invoke();
+            ful.Find("mMinusButton").GetComponent<Button>().onClick.Invoke();
+            ful.Find("mMinusButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("13", TextOf(ful.Find("mValueText")));
+            ful.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("{\"card\":13}", server.NextGame(3));
+
+            Click("mUserBar/mSaveButton");
+            Assert.Equal("{\"betType\":0}", server.NextGame(8));
+
+            // Stop-win goes out only while a win is counted for the seated player.
+            Click("mStopWinButoon");
+            Click("mGameChips/mCashRoot/mRefreshButton");
+            Assert.Equal("{\"logicSeq\":0,\"allPacketJetton\":0}", server.NextGame(15));
+            Assert.True(Window(UIBase.UI_SHOW_WAITING_BALANCE) != null);
+            Post(15, m => m.refreshBalance = new SC_SUBS_REFRESH_BALANCE { logicSeq = 14, allPacketJetton = 8800 });
+            Assert.Equal("8800", TextOf("mGameChips/mCashRoot/mCashText"));
+            Assert.Null(Window(UIBase.UI_SHOW_WAITING_BALANCE));
+
+            Post(8, m => m.compCardsNormal = Result(15, 7, 200));
+            Click("mStopWinButoon");
+            Assert.Equal("{\"card\":0}", server.NextGame(14));
+
+            room.mCurGameState = UIGame6Root.GameState.Watcher;
+            Click("mStopWinButoon");
+            room.RefreshBalance();
+            server.NextGame(15);
+        }
+    }
+
+    [Fact]
+    public void NoBetGoesOutWhileTheCreditIsBelowTheBlind()
+    {
+        EngineLoop.Reset();
+        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1, credit: 9));
+        using (var server = new Server())
+        {
+            Click("mUserBar/mBetButton");
+            Assert.Equal(10, room.GetLogicSeq());
+            Assert.Null(Window(UIBase.UI_SHOW_WAITING));
+            Click("mUserBar/mFoldButton");
+            Assert.Equal("{\"betType\":2}", server.NextGame(4));
+        }
+    }
+
+    [Fact]
+    public void LeavingTheTableAsksFirstAndOnlyOkSendsTheBackToLobbyCommand()
+    {
+        EngineLoop.Reset();
+        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        using (var server = new Server())
+        {
+            Click("mExitButton");
+            Transform box = Window(UIGame6Config.S_GAME6_TISHIPAGE);
+            Assert.Equal("Notice", TextOf(box.Find("mTitleText")));
+            Assert.True(box.Find("mCancelButton").gameObject.activeSelf);
+            box.Find("mCancelButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Null(Window(UIGame6Config.S_GAME6_TISHIPAGE));
+
+            Input.SetKeyDown(KeyCode.Escape);
+            EngineLoop.RunFrame();
+            Window(UIGame6Config.S_GAME6_TISHIPAGE).Find("mCloseButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Null(Window(UIGame6Config.S_GAME6_TISHIPAGE));
+
+            Click("mExitButton");
+            Window(UIGame6Config.S_GAME6_TISHIPAGE).Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("{\"cmd\":32}", server.Next().GetRawText());
+            Assert.True(Window(UIBase.UI_SHOW_WAITING) != null);
+        }
+    }
+
+    [Fact]
+    public void TheViewSwitchTogglesCardsAndFiguresAndTheWinSoundButtonMutesEffects()
+    {
+        EngineLoop.Reset();
+        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        Assert.True(Shown("mCardPokerRoot"));
+        Assert.False(Shown("mSprotPokerRoot"));
+        Assert.Equal("mLYMBtnManSpt", SpriteOf("mSprotButton/Icon"));
+
+        Click("mSprotButton");
+        Assert.False(Shown("mCardPokerRoot"));
+        Assert.True(Shown("mSprotPokerRoot"));
+        Assert.Equal("mLYMBtnCardSpt", SpriteOf("mSprotButton/Icon"));
+        // 17 is the ace of hearts: number 0, figure 1, red.
+        Assert.Equal("mLYMManAry_1", SpriteOf("mSprotPokerRoot/mSprotPoker/mCardImages_1"));
+        Assert.Equal("mLYMNumAry_0", SpriteOf("mSprotPokerRoot/mSprotPoker/mCardImages_1/mNumberImages_1"));
+        Assert.Equal(1f, Obj("mSprotPokerRoot/mSprotPoker/mCardImages_1/mNumberImages_1").GetComponent<Image>().color.r);
+        Click("mSprotButton");
+        Assert.True(Shown("mCardPokerRoot"));
+
+        AudioSource effect = Obj("mEffectAudioSource").GetComponent<AudioSource>();
+        Click("mWinEffectButton");
+        Assert.True(effect.mute);
+        Assert.Equal("mWinEffectBGMuteSprite", SpriteOf("mWinEffectButton/Icon"));
+        Click("mWinEffectButton");
+        Assert.False(effect.mute);
+        Assert.Equal("mWinEffectBGPlaySprite", SpriteOf("mWinEffectButton/Icon"));
+    }
+
+    [Theory]
+    [InlineData(true, "bank", false, "com.DefaultCompany.Games", "UIBankPageForVertical")]
+    [InlineData(false, "bank", false, "com.DefaultCompany.Games", "UIBankPage")]
+    [InlineData(false, "bank", false, LoginManager.NORMAL_APP_LIVE_ID, "UIBankGartaroPage")]
+    [InlineData(false, "bank", true, LoginManager.NORMAL_APP_LIVE_ID, "UIBankPage")]
+    [InlineData(false, null, false, "com.DefaultCompany.Games", null)]
+    public void TheCashierOpensTheBankPageTheLoginFlagsChoose(bool requireRule, string bankUrl, bool windows, string appId, string page)
+    {
+        EngineLoop.Reset();
+        Application.identifier = appId;
+        Application.platform = windows ? RuntimePlatform.WindowsPlayer : RuntimePlatform.Android;
+        Enter(Room(ME, enGameState.enGameState_waitBet_1),
+            new AccountBaseInfo { id = ME, openShowAndBank = true, bankUrl = bankUrl, bankRequireRule = requireRule });
+        Assert.Equal(page != null, Shown("mCashierButton"));
+        if (page != null)
+        {
+            Click("mCashierButton");
+            Assert.NotNull(Window(page));
+        }
+    }
+
+    [Fact]
+    public void AStrongTiltSwitchesTheLayoutExceptOnWindows()
+    {
+        EngineLoop.Reset();
+        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        UIGame6PositionChange layout = LMMonoSingleton<UIGame6PositionChange>.GetInstance();
+        Input.acceleration = new Vector3(0.9f, 0f, 0f);
+        EngineLoop.RunFrame();
+        Assert.Equal(UIGame6PositionChange.enPositionType.VerticalScreen, layout.CurPositionType);
+        Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
+        // Both axes at once: the horizontal layout comes last.
+        Input.acceleration = new Vector3(-0.8f, 0.8f, 0f);
+        EngineLoop.RunFrame();
+        Assert.Equal(UIGame6PositionChange.enPositionType.HorizontalScreen, layout.CurPositionType);
+        Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
+
+        Application.platform = RuntimePlatform.WindowsEditor;
+        Input.acceleration = new Vector3(0.9f, 0f, 0f);
+        EngineLoop.RunFrame();
+        Assert.Equal(UIGame6PositionChange.enPositionType.HorizontalScreen, layout.CurPositionType);
+    }
+
+    [Fact]
+    public void TheRulesPageShowsOnePageAtATimeAndCloses()
+    {
+        EngineLoop.Reset();
+        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        Click("mRulerButton");
+        Transform rules = Window(UIGame6Config.S_GAME6_RULERPAGE);
+        EngineLoop.RunFrame();
+        Func<string> page = () => new[] { "mPg1", "mPg2", "mPg3" }.Single(p => rules.Find(p).gameObject.activeSelf);
+        Assert.Equal("mPg1", page());
+        foreach (var step in new[] { ("mPg1/mPage1RightBtn", "mPg2"), ("mPg2/mPage2RightBtn", "mPg3"), ("mPg3/mPage3LeftBtn", "mPg2"), ("mPg2/mPage2LeftBtn", "mPg1") })
+        {
+            rules.Find(step.Item1).GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(step.Item2, page());
+        }
+        rules.Find("mCloseButton").GetComponent<Button>().onClick.Invoke();
+        Assert.Null(Window(UIGame6Config.S_GAME6_RULERPAGE));
+    }
+
+    [Fact]
+    public void TheTipsPageClosesItselfAfterTwoSecondsAndTakesTheRoomPartOfABroadcast()
+    {
+        EngineLoop.Reset();
+        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        Transform tips = Window(UIGame6Config.S_GAME6_TIPSPAGE);
+        Text content = tips.Find("mContentImage/mContentText").GetComponent<Text>();
+        Assert.Equal(content.preferredWidth + 140f, tips.Find("mContentImage").GetComponent<Image>().rectTransform.sizeDelta.x);
+        EngineLoop.Run(1.9f);
+        Assert.NotNull(Window(UIGame6Config.S_GAME6_TIPSPAGE));
+        EngineLoop.Run(0.2f);
+        Assert.Null(Window(UIGame6Config.S_GAME6_TIPSPAGE));
+
+        LMMonoSingleton<LobbyManager>.GetInstance().BroadcastMsgQueue.Enqueue("6Jackpot won^Ann won the royal flush");
+        EngineLoop.Run(0.5f);
+        Assert.Equal("Jackpot won", TextOf("UIBroadcastForVertical/m_ShowRootH/m_ValueTextH"));
+        Assert.Equal("Ann won the royal flush", content.text);
+    }
+
+    [Fact]
+    public void TheMessageBoxTypesChooseItsButtonsAndReportTheChoice()
+    {
+        EngineLoop.Reset();
+        Game6Scene.Build();
+        var results = new System.Collections.Generic.List<MessageBoxResult>();
+        UIGame6TishiPage box = UIBase.SetVisible(UIGame6Config.S_GAME6_TISHIPAGE, false).GetComponent<UIGame6TishiPage>();
+        Func<string, bool> shown = name => box.transform.Find(name).gameObject.activeSelf;
+        Action<string> click = name => box.transform.Find(name).GetComponent<Button>().onClick.Invoke();
+
+        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "t", "c", r => results.Add(r));
+        Assert.Equal(new[] { false, false, true, true }, new[] { "mOkButton", "mCancelButton", "mSingleOkButton", "mCloseButton" }.Select(shown));
+        click("mSingleOkButton");
+        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, "t", "c", r => results.Add(r));
+        Assert.Equal(new[] { true, true, false }, new[] { "mOkButton", "mCancelButton", "mSingleOkButton" }.Select(shown));
+        click("mOkButton");
+        click("mCancelButton");
+        Assert.Equal(new[] { MessageBoxResult.enMessageBoxResult_OK, MessageBoxResult.enMessageBoxResult_OK, MessageBoxResult.enMessageBoxResult_CANCEL }, results);
+        Assert.True(box.gameObject.activeSelf);
+
+        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_NO_CLOSE, "t", "c", null);
+        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, "t", "c", null);
+        Assert.False(shown("mCloseButton"));
+        click("mOkButton");
+        Assert.Equal(3, results.Count);
+    }
+
+    [Theory]
+    [InlineData(1, "1D")]
+    [InlineData(13, "13D")]
+    [InlineData(14, null)]
+    [InlineData(16, null)]
+    [InlineData(17, "1H")]
+    [InlineData(45, "13C")]
+    [InlineData(49, "1S")]
+    [InlineData(61, "13S")]
+    [InlineData(0, null)]
+    [InlineData(65, null)]
+    public void CardCodesFallInFourBlocksOfThirteen(int card, string sprite)
+    {
+        EngineLoop.Reset();
+        Sprite found = UIGame6Root.GetPokerSprite(card);
+        Assert.Equal(sprite, found == null ? null : found.name);
+    }
+
+    [Fact]
+    public void AFulValueOfZeroIsShownAndEditedAsOne()
+    {
+        EngineLoop.Reset();
+        Enter(Room(ME, enGameState.enGameState_waitBet_1, fullSet: 0));
+        Assert.Equal("1", TextOf("mGameChips/mFulText"));
+        Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 11, card = 7 });
+        Assert.Equal("7", TextOf("mGameChips/mFulText"));
+        Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 12, card = 0 });
+        Click("mUserBar/mFulButton");
+        Assert.Equal("1", TextOf(Window(UIGame6Config.S_GAME6_EDITFULPAGE).Find("mValueText")));
+    }
+
+    [Theory]
+    [InlineData("mROYAL", "mRoyalFlushAudioClip")]
+    [InlineData("ROYALf", "mRoyalFlushAudioClip")]
+    [InlineData("5Kf", "m5kAudioClip")]
+    [InlineData("mSTR", "mStrFlushAudioClip")]
+    [InlineData("4K", "m4kAudioClip")]
+    [InlineData("m5K", null)]
+    [InlineData("", null)]
+    public void CardTypeNamesChooseTheirWinSound(string name, string clip)
+    {
+        EngineLoop.Reset();
+        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        MethodInfo play = typeof(UIGame6Root).GetMethod("PlayCardTypeSound", BindingFlags.Instance | BindingFlags.NonPublic);
+        string output = Captured(() => play.Invoke(room, new object[] { name }));
+        if (clip == null)
+        {
+            Assert.Equal(string.Empty, output);
+        }
+        else
+        {
+            Assert.Contains("[audio] play " + clip + Environment.NewLine, output);
+        }
+    }
+
+    [Theory]
+    [InlineData(100000, "sevenpoker_game_win")]
+    [InlineData(100001, "sevenpoker_game_win_big")]
+    public void OnlyAWinAboveOneHundredThousandIsABigWin(long win, string voice)
+    {
+        EngineLoop.Reset();
+        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        string output = Captured(() => Post(8, m => m.compCardsNormal = Result(11, 1, win)));
+        Assert.Contains("[audio] play " + voice + Environment.NewLine, output);
+    }
+}

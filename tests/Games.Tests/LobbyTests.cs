@@ -1,0 +1,160 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Example;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class LobbyTests
+{
+    private static string Frame()
+    {
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            EngineLoop.RunFrame();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
+    }
+
+    [Fact]
+    public void EventsPostedFromAnyThreadReachTheirHandlersOnTheNextFrameInOrder()
+    {
+        EngineLoop.Reset();
+        GlobalEventNotify notify = LMMonoSingleton<GlobalEventNotify>.GetInstance();
+        var seen = new List<string>();
+        Action<int, object> room = (id, param) => seen.Add("room " + param);
+        notify.AddEventHandler(6, room);
+        notify.AddEventHandler(9, (id, param) => seen.Add("game " + param));
+
+        var network = new Thread(() =>
+        {
+            notify.PostEvent(9, "a");
+            notify.PostEvent(6, "b");
+            notify.PostEvent(14, "nobody listens");
+            notify.PostEvent(9, "c");
+        });
+        network.Start();
+        network.Join();
+        Assert.Empty(seen);
+        EngineLoop.RunFrame();
+        Assert.Equal(new[] { "game a", "room b", "game c" }, seen);
+
+        notify.RemoveEventHandler(6, room);
+        notify.PostEvent(6, "d");
+        EngineLoop.RunFrame();
+        Assert.Equal(3, seen.Count);
+    }
+
+    [Fact]
+    public void EveryKeyHasATextAndEveryVoiceAClipInTheDataFiles()
+    {
+        EngineLoop.Reset();
+        LocManager loc = LocManager.GetInstance();
+        Assert.Equal("Notice", loc.GetText(TextForKey.KEY_NOTICE_TITLE));
+        Assert.Equal("Scale: {CHIPS} chip = {CASH} cash", loc.GetGame6Text(Game6TextKey.KEY_GAME6_INFO_SCALE));
+        Assert.Equal("{0} pays {1}", loc.GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_VALUE));
+        Assert.Equal("sevenpoker_click", loc.GetVoiceByKey(VoiceKey.SevenPoker_CLICK));
+
+        foreach (TextForKey key in Enum.GetValues<TextForKey>())
+        {
+            Assert.NotEqual(key.ToString(), loc.GetText(key));
+        }
+        foreach (Game6TextKey key in Enum.GetValues<Game6TextKey>())
+        {
+            Assert.NotEqual(key.ToString(), loc.GetGame6Text(key));
+        }
+        foreach (VoiceKey key in Enum.GetValues<VoiceKey>())
+        {
+            Assert.NotNull(Resources.Load<AudioClip>("Sounds/" + loc.GetVoiceByKey(key)));
+        }
+    }
+
+    [Fact]
+    public void BackgroundFollowsTheEffectSourceAndShotsLeaveItAlone()
+    {
+        EngineLoop.Reset();
+        UIGame6Root root = SceneBuilder.Create<UIGame6Root>("game6");
+        SceneBuilder.Activate(root.gameObject);
+        SoundManager sound = LMMonoSingleton<SoundManager>.GetInstance();
+        LocManager loc = LocManager.GetInstance();
+        sound.PlayBG(loc.GetVoiceByKey(VoiceKey.SevenPoker_BG), true);
+
+        // No effect is playing: UpdateSound stops the background.
+        Frame();
+        Assert.True(sound.CheckBG());
+
+        AudioSource effect = root.transform.Find("mEffectAudioSource").GetComponent<AudioSource>();
+        effect.clip = Resources.Load<AudioClip>("Sounds/sevenpoker_jippy_loop");
+        effect.loop = true;
+        effect.Play();
+        Assert.Contains("[audio] play sevenpoker_bg", Frame());
+        Assert.False(sound.CheckBG());
+        Assert.Equal("", Frame());
+
+        effect.Stop();
+        Frame();
+        Assert.True(sound.CheckBG());
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        sound.PlayShot(loc.GetVoiceByKey(VoiceKey.SevenPoker_GAME_WIN));
+        Console.SetOut(console);
+        Assert.Equal("[audio] play sevenpoker_game_win", output.ToString().Trim());
+        Assert.True(sound.CheckBG());
+    }
+
+    [Fact]
+    public void AWindowIsLoadedOnceThenHiddenAndShownAgain()
+    {
+        EngineLoop.Reset();
+        LobbyWindows.Register();
+        GameObject page = UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false);
+        page.GetComponent<UITakeCoinPage>().SetTakeCoinPage(5000L, 100L, 2000L, "4", "room7", 1, 3, true, 0L);
+
+        UIBase.HideWindow(UIBase.UI_TAKE_COIN_PAGE);
+        Assert.False(page.activeSelf);
+        Assert.Same(page, UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false));
+        Assert.True(page.activeInHierarchy);
+        Assert.Equal("5000", page.transform.Find("mCoinText").GetComponent<Text>().text);
+        Assert.Equal("100", page.transform.Find("mMinGoldText").GetComponent<Text>().text);
+        Assert.Equal("2000", page.transform.Find("mMaxGoldText").GetComponent<Text>().text);
+
+        // A window whose object is gone is loaded anew; a name with no prefab opens nothing.
+        UnityEngine.Object.Destroy(page);
+        EngineLoop.RunFrame();
+        GameObject again = UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false);
+        Assert.NotSame(page, again);
+        Assert.True(again.activeInHierarchy);
+        Assert.Null(UIBase.SetVisible("NoSuchWindow", false));
+    }
+
+    [Fact]
+    public void TheAccountChoosesTheBankPageTheCashierFinds()
+    {
+        EngineLoop.Reset();
+        LobbyWindows.Register();
+        LoginManager login = LoginManager.GetInstance();
+        login.SetAccount(new AccountBaseInfo { id = "p1", coin = 700L, bankRequireRule = true, bankUrl = "" });
+        Assert.True(login.IsBankURLNull());
+        GameObject bank = UIBase.SetVisible(UIBase.GetGameBankName(), false);
+        bank.GetComponent<UIBankPageForVertical>().OpenBankPage(true, false, "room7", false);
+        Assert.Equal("700", bank.transform.Find("mCoinText").GetComponent<Text>().text);
+
+        login.SetAccount(new AccountBaseInfo { id = "p1", coin = 800L, bankUrl = "https://bank" });
+        login.SetCoin(900L);
+        Assert.False(login.IsBankURLNull());
+        bank = UIBase.SetVisible(UIBase.GetGameBankName(), false);
+        bank.GetComponent<UIBankPage>().OpenBankPage(true, false, "room7");
+        Assert.Equal("900", bank.transform.Find("mCoinText").GetComponent<Text>().text);
+        Assert.Equal("room7", bank.transform.Find("mRoomText").GetComponent<Text>().text);
+    }
+}
