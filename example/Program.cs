@@ -40,7 +40,7 @@ namespace Example
                 Console.WriteLine("> " + line);
                 try
                 {
-                    Run(line.Split((char[])null, 4, StringSplitOptions.RemoveEmptyEntries));
+                    Run(Words(line));
                 }
                 catch (Exception e)
                 {
@@ -50,6 +50,17 @@ namespace Example
                 EngineLoop.RunFrame();
             }
             return 0;
+        }
+
+        // Words split at spaces, at most four; a name in double quotes keeps its spaces: "PlayerInfo_0 (3)".
+        static string[] Words(string line)
+        {
+            string[] w = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length < 2 || !w[1].StartsWith("\""))
+                return line.Split((char[])null, 4, StringSplitOptions.RemoveEmptyEntries);
+            int end = w[1].IndexOf('"', 1);
+            string[] rest = w[1].Substring(end + 1).Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+            return new[] { w[0], w[1].Substring(1, end - 1) }.Concat(rest).ToArray();
         }
 
         static void Run(string[] w)

@@ -21,7 +21,7 @@ namespace LobbyLogic.NW
         public void Connect(string url)
         {
             mConnecting = mSocket.ConnectAsync(new Uri(url), CancellationToken.None);
-            mConnecting.ContinueWith(t =>
+            _ = mConnecting.ContinueWith(t =>
             {
                 if (t.IsFaulted)
                 {
@@ -39,7 +39,7 @@ namespace LobbyLogic.NW
 
         public void Send(string frame)
         {
-            SendAsync(frame);
+            _ = SendAsync(frame);
         }
 
         public void Close()

@@ -62,8 +62,8 @@ namespace RENNOLIA.PokerBase
         [SerializeField]
         private UIGame4SendCardAnimation mSendCardAnimation;
 
-        private long mTurnChip;     //这一轮下注数
-        private long mAllSpendChip; //之前轮次下注总数
+        private long mTurnChip;     //this round's bet
+        private long mAllSpendChip; //bets of the earlier rounds
         private Tween mTurnChipTween;
         private Tween mWinChipTween;
         private Tween mOverTween;

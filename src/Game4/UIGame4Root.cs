@@ -25,14 +25,6 @@ namespace RENNOLIA.PokerBase
             mInstance = this;
         }
 
-        private void OnDestroy()
-        {
-            if (mInstance == this)
-            {
-                mInstance = null;
-            }
-        }
-
         /// <summary>
         /// The room's minimum bet, from the Texas settings of the room-enter reply.
         /// </summary>

@@ -42,7 +42,6 @@ namespace Game6
         public void Init(int[] cards, bool showLast)
         {
             StopCardAnimator();
-            mLogo.SetActive(false);
             mFulWinImg.SetActive(false);
             mWinImg.SetActive(false);
             GetPokerFromServer(cards, showLast);
@@ -56,6 +55,7 @@ namespace Game6
         public void GetPokerFromServer(int[] cards, bool showLast)
         {
             mCards = cards ?? new int[0];
+            mLogo.SetActive(false);
             for (int i = 0; i < CARD_COUNT; i++)
             {
                 mWinMarks[i].SetActive(false);
@@ -98,6 +98,7 @@ namespace Game6
         public IEnumerator ShowCardAni2(int[] cards, float waitTime, Action onDone)
         {
             mCards = cards;
+            mLogo.SetActive(false);
             for (int i = 0; i < CARD_COUNT; i++)
             {
                 mWinMarks[i].SetActive(false);

@@ -21,7 +21,30 @@ namespace UnityEngine
 
         public static T FromJson<T>(string json)
         {
-            return JsonSerializer.Deserialize<T>(json, sOptions);
+            T obj = JsonSerializer.Deserialize<T>(json, sOptions);
+            FillMissing(obj, 0);
+            return obj;
+        }
+
+        // Unity's serializer leaves no array field null, in nested classes too.
+        private static void FillMissing(object obj, int depth)
+        {
+            if (obj == null || depth > 10)
+            {
+                return;
+            }
+            foreach (FieldInfo field in obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                System.Type type = field.FieldType;
+                if (type.IsArray && field.GetValue(obj) == null)
+                {
+                    field.SetValue(obj, System.Array.CreateInstance(type.GetElementType(), 0));
+                }
+                else if (type.IsClass && type.IsSerializable && !type.IsArray && type != typeof(string))
+                {
+                    FillMissing(field.GetValue(obj), depth + 1);
+                }
+            }
         }
 
         private static void DropProperties(JsonTypeInfo info)

@@ -154,6 +154,9 @@ public class Game4Tests
         seat.SetTurnChip(100);
         seat.AddTurnChip(UEnumDefine.PlayerBetState.Call, 10);
         Assert.Equal(110, seat.GetPlayerTurnAllChip());
+        seat.SetIsPlaying(true);
+        seat.ShowPlayerRaiseButtonAnimation(seat.GetAllSpendChip() * 3);
+        Assert.Equal("x3", TextOf(seat, GAME + "/mRaiseObj/mRaiseText"));
         seat.IChipTweenCollect();
         seat.ClearPlayerTurnChip();
         EngineLoop.Run(1f);

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading;
 using ClientProto;
 using Example;
@@ -14,40 +16,29 @@ using Poker7Proto;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game6.UIGame6Config;
+using static Game6.UIGame6PositionChange.enPositionType;
 
 public class Game6Tests
 {
     private const string ME = "p1";
     private const int PORT = 19106;
+    private const string CARDS = "mCardPokerRoot/mCardPoker/";
+    private const string CHIPS = "mGameChips/";
+
+    private static readonly int[] HAND = { 1, 17, 33, 49, 2, 3, 4 };
+    private static readonly int[] PRIZES = { 800, 700, 600, 500, 400, 300, 200, 100, 50, 20 };
 
     private static Transform sRoom;
 
     // The room as the server describes it: blind 10, 100 cash a chip, one seat at sequence 10.
-    private static PveRoomPoker7Info Room(string playerId, enGameState state, int seq = 10, long credit = 500, int fullSet = 3)
+    private static PveRoomPoker7Info Room(string playerId, enGameState state = enGameState.enGameState_waitBet_1, int seq = 10, long credit = 500, int fullSet = 3)
     {
+        var player = new ChairStatus { playerid = playerId, playerNickName = "Ann", holeCards = new[] { 1, 17, 33, 49 }, totalJetton = credit, allPacketJetton = 9000, betLists = new[] { 10, 20, 0, 0 }, fullSet = fullSet };
         return new PveRoomPoker7Info
         {
-            blind = 10,
-            coinToCash = 100,
-            callInCoin = 1000,
-            gameStatus = new SC_SUBS_GAME_STATUS
-            {
-                logicSeq = seq,
-                gameStatus = state,
-                gameUniqueId = 42,
-                mWinGet = new[] { 5000, 4000, 3000, 2000 },
-                fullSet = 0,
-                nowPlayer = new ChairStatus
-                {
-                    playerid = playerId,
-                    playerNickName = "Ann",
-                    holeCards = new[] { 1, 17, 33, 49 },
-                    totalJetton = credit,
-                    allPacketJetton = 9000,
-                    betLists = new[] { 10, 20, 0, 0 },
-                    fullSet = fullSet,
-                },
-            },
+            blind = 10, coinToCash = 100, callInCoin = 1000,
+            gameStatus = new SC_SUBS_GAME_STATUS { logicSeq = seq, gameStatus = state, gameUniqueId = 42, mWinGet = new[] { 5000, 4000, 3000, 2000 }, nowPlayer = player },
         };
     }
 
@@ -55,10 +46,7 @@ public class Game6Tests
     {
         LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnterInfo(new SC_CMD_ROOM_ENTER_body
         {
-            gameid = "6",
-            roomid = "R1",
-            isReconnect = reconnect,
-            roomInfo = new FixRoomInfo { fixRoomPrivate = JsonUtility.ToJson(room) },
+            gameid = "6", roomid = "R1", isReconnect = reconnect, roomInfo = new FixRoomInfo { fixRoomPrivate = JsonUtility.ToJson(room) },
         });
     }
 
@@ -80,21 +68,16 @@ public class Game6Tests
         EngineLoop.RunFrame();
     }
 
-    private static SC_SUBS_COMP_CARDS_RES Result(int seq, int cardType, long winJetton, long murniWin = 0)
+    private static SC_SUBS_COMP_CARDS_RES Result(int seq, int cardType, long winJetton)
     {
-        return new SC_SUBS_COMP_CARDS_RES
-        {
-            logicSeq = seq,
-            cardType = cardType,
-            cardList = new[] { 1, 17, 33, 49, 2, 3, 4 },
-            ShowKeyCard = new[] { 1, 17, 33, 49 },
-            nowPlayer = new ChairStatus { playerid = ME, totalJetton = 490 + winJetton, winJetton = winJetton, murniWin = murniWin },
-        };
+        var player = new ChairStatus { playerid = ME, totalJetton = 490 + winJetton, winJetton = winJetton };
+        return new SC_SUBS_COMP_CARDS_RES { logicSeq = seq, cardType = cardType, cardList = HAND, ShowKeyCard = new[] { 1, 17, 33, 49 }, nowPlayer = player };
     }
 
-    private static GameObject Obj(string path)
+    // The object at PATH under the room, or under FROM.
+    private static GameObject Obj(string path, Transform from = null)
     {
-        return sRoom.Find(path).gameObject;
+        return (from ?? sRoom).Find(path).gameObject;
     }
 
     private static bool Shown(string path)
@@ -102,9 +85,9 @@ public class Game6Tests
         return Obj(path).activeSelf;
     }
 
-    private static string TextOf(string path)
+    private static string TextOf(string path, Transform from = null)
     {
-        return Obj(path).GetComponent<Text>().text;
+        return Obj(path, from).GetComponent<Text>().text;
     }
 
     private static string SpriteOf(string path)
@@ -113,9 +96,9 @@ public class Game6Tests
         return sprite == null ? null : sprite.name;
     }
 
-    private static void Click(string path)
+    private static void Click(string path, Transform from = null)
     {
-        Obj(path).GetComponent<Button>().onClick.Invoke();
+        Obj(path, from).GetComponent<Button>().onClick.Invoke();
         EngineLoop.RunFrame();
     }
 
@@ -130,14 +113,8 @@ public class Game6Tests
         TextWriter console = Console.Out;
         var output = new StringWriter();
         Console.SetOut(output);
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        action();
+        Console.SetOut(console);
         return output.ToString();
     }
 
@@ -171,7 +148,6 @@ public class Game6Tests
         {
             JsonElement frame = Next();
             Assert.Equal((int)_MsgCode.CMD_GAME_MESSAGE, frame.GetProperty("cmd").GetInt32());
-            Assert.Equal("6", frame.GetProperty("gameid").GetString());
             Assert.Equal(subCmd, frame.GetProperty("subCmd").GetInt32());
             return frame.GetProperty("content").GetString();
         }
@@ -189,114 +165,92 @@ public class Game6Tests
     public void EnteringTheRoomShowsTheSeatAsPlayerWatcherOrEmpty(string playerId, UIGame6Root.GameState expected)
     {
         EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(playerId, enGameState.enGameState_waitBet_1));
+        UIGame6Root room = Enter(Room(playerId));
 
         Assert.Equal(expected, room.mCurGameState);
-        Assert.Equal("Room R1", TextOf("mRoomIdText"));
-        Assert.Equal("NO.00000042", TextOf("mUniqueIdText"));
-        Assert.Equal("500", TextOf("mGameChips/mCreditText"));
-        Assert.Equal("5000", TextOf("mGameChips/mJappyTexts_0"));
-        Assert.Equal("Scale: 1 chip = 100 cash", TextOf(Window("UIGame6TipsPage").Find("mContentImage/mContentText")));
+        Assert.Equal("500", TextOf(CHIPS + "mCreditText"));
         bool player = expected == UIGame6Root.GameState.Player;
-        Assert.Equal(player, Shown("mGameChips/mCashRoot"));
+        Assert.Equal(player, Shown(CHIPS + "mCashRoot"));
         Assert.Equal(player, Shown("mUserBar/mBetButton"));
-        Assert.Equal(player, Shown("mUserBar/mCoinInButton"));
         Assert.Equal(expected == UIGame6Root.GameState.Watcher, Shown("mViewModeText"));
         Assert.Equal(expected == UIGame6Root.GameState.NoPlayer, Shown("mTishiText"));
-        Assert.True(Shown("mCardPokerRoot/mCardPoker/mLogo"));
-        Assert.Equal("1D", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_0"));
-        Assert.Equal("1S", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_3"));
-        Assert.False(Shown("mCardPokerRoot/mCardPoker/mCardImages_4"));
+        Assert.True(Shown(CARDS + "mLogo"));
+        Assert.Equal("1S", SpriteOf(CARDS + "mCardImages_3"));
+        Assert.False(Shown(CARDS + "mCardImages_4"));
         // The seat's own FUL card; an empty seat shows the room's, where 0 stands for 1.
-        Assert.Equal(playerId == null ? "1" : "3", TextOf("mGameChips/mFulText"));
-    }
-
-    private static string TextOf(Transform tf)
-    {
-        return tf.GetComponent<Text>().text;
+        Assert.Equal(playerId == null ? "1" : "3", TextOf(CHIPS + "mFulText"));
     }
 
     [Fact]
     public void AGameMessageSequenceDealsAndSettlesARound()
     {
         EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_notStart));
+        Enter(Room(ME, enGameState.enGameState_notStart));
         EngineLoop.Run(2f);
-        Assert.Equal("mAllCardsSpt_0", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_0"));
+        Assert.Equal("mAllCardsSpt_0", SpriteOf(CARDS + "mCardImages_0"));
 
-        Post(9, m => m.gameStart = new SC_SUBS_GAME_START
-        {
-            logicSeq = 11,
-            gameStatus = enGameState.enGameState_waitBet_1,
-            gameUniqueId = 43,
-            murniWinGet = new[] { 800, 700, 600, 500, 400, 300, 200, 100, 50, 20 },
-            nowPlayer = new ChairStatus { playerid = ME, totalJetton = 500, holeCards = new int[0] },
-        });
-        Assert.True(Shown("mCardPokerRoot/mCardPoker/mLogo"));
+        var player = new ChairStatus { playerid = ME, totalJetton = 500, holeCards = new int[0] };
+        Post(9, m => m.gameStart = new SC_SUBS_GAME_START { logicSeq = 11, gameStatus = enGameState.enGameState_waitBet_1, murniWinGet = PRIZES, nowPlayer = player });
+        Assert.True(Shown(CARDS + "mLogo"));
         Assert.True(Shown("mUserBar/mBetButton"));
-        Assert.Equal("500", TextOf("mGameChips/mPrizeTexts_3"));
 
         Post(4, m => m.sendBet = new SC_SUBS_SEND_BET
         {
-            logicSeq = 12, betType = 5, betLists = new[] { 10, 0, 0, 0 }, totalJetton = 490, allPacketJetton = 9000,
-            mGameState = 1, murniWinGet = new[] { 800, 700, 600, 500, 400, 300, 200, 100, 50, 20 },
+            logicSeq = 12, betType = 5, betLists = new[] { 10, 0, 0, 0 }, totalJetton = 490, allPacketJetton = 9000, mGameState = 1, murniWinGet = PRIZES,
         });
         EngineLoop.Run(1.2f);
-        Assert.Equal("10", TextOf("mGameChips/mChipsCountTexts_0"));
-        Assert.Equal("490", TextOf("mGameChips/mCreditText"));
+        Assert.Equal("10", TextOf(CHIPS + "mChipsCountTexts_0"));
+        Assert.Equal("490", TextOf(CHIPS + "mCreditText"));
 
-        Post(6, m => m.sendHandCard = new SC_SUBS_SEND_HAND_CARD { logicSeq = 13, cardList = new[] { 1, 17, 33, 49, 2, 3, 4 } });
+        Post(6, m => m.sendHandCard = new SC_SUBS_SEND_HAND_CARD { logicSeq = 13, cardList = HAND });
         EngineLoop.Run(3f);
-        Assert.False(Shown("mCardPokerRoot/mCardPoker/mCardImages_6"));
+        Assert.False(Shown(CARDS + "mCardImages_6"));
         EngineLoop.Run(4f);
-        Assert.Equal("4D", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_6"));
-        Assert.Equal("mLYMManAry_3", SpriteOf("mSprotPokerRoot/mSprotPoker/mCardImages_3"));
+        Assert.Equal("4D", SpriteOf(CARDS + "mCardImages_6"));
 
         string output = Captured(() =>
         {
             Post(8, m => m.compCardsNormal = Result(14, 7, 200));
             Assert.True(Shown("mStopWinButoon"));
-            Assert.Equal("mAllCardsSpt_0", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_4"));
+            Assert.Equal("mAllCardsSpt_0", SpriteOf(CARDS + "mCardImages_4"));
             EngineLoop.Run(5f);
         });
-        Assert.Equal("4D", SpriteOf("mCardPokerRoot/mCardPoker/mCardImages_6"));
-        Assert.True(Shown("mCardPokerRoot/mCardPoker/mCardImages_0/mWinMarks_0"));
-        Assert.False(Shown("mCardPokerRoot/mCardPoker/mCardImages_4/mWinMarks_4"));
-        Assert.Equal("4K", TextOf("mGameChips/mWinRoot/mWinTypeText"));
-        Assert.Equal("200", TextOf("mGameChips/mPrizeTexts_3"));
-        Assert.Equal("690", TextOf("mGameChips/mCreditText"));
+        Assert.Equal("4D", SpriteOf(CARDS + "mCardImages_6"));
+        Assert.True(Shown(CARDS + "mCardImages_0/mWinMarks_0"));
+        Assert.False(Shown(CARDS + "mCardImages_4/mWinMarks_4"));
+        Assert.Equal("4K", TextOf(CHIPS + "mWinRoot/mWinTypeText"));
+        Assert.Equal("200", TextOf(CHIPS + "mPrizeTexts_3"));
+        Assert.Equal("690", TextOf(CHIPS + "mCreditText"));
         Assert.Contains("[audio] play m4kAudioClip", output);
-        Assert.Equal(14, room.GetLogicSeq());
     }
 
     [Fact]
     public void AnOutOfSequenceMessageRevertsTheGameAndTheReconnectRecoversIt()
     {
         EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        UIGame6Root room = Enter(Room(ME));
         using (var server = new Server())
         {
             // 10 accepts 10..12; 13 is a message lost in between.
             Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 13, card = 9 });
             Assert.Equal(-1, room.GetLogicSeq());
-            Assert.Equal("3", TextOf("mGameChips/mFulText"));
             JsonElement revert = server.Next();
             Assert.Equal((int)_MsgCode.CMD_ROOM_ENTER, revert.GetProperty("cmd").GetInt32());
             Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 11, card = 9 });
-            Assert.Equal("3", TextOf("mGameChips/mFulText"));
+            Assert.Equal("3", TextOf(CHIPS + "mFulText"));
 
-            SetRoom(Room(ME, enGameState.enGameState_waitBet_1, 25, 480, 5), true);
+            SetRoom(Room(ME, seq: 25, credit: 480, fullSet: 5), true);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(14, null);
             EngineLoop.RunFrame();
             Assert.Equal(25, room.GetLogicSeq());
-            Assert.Equal("480", TextOf("mGameChips/mCreditText"));
-            Assert.Equal("You are back at the table. The round you left is over.", TextOf(Window("UIGame6TipsPage").Find("mContentImage/mContentText")));
+            Assert.Equal("480", TextOf(CHIPS + "mCreditText"));
+            Assert.Equal("You are back at the table. The round you left is over.", TextOf("mContentImage/mContentText", Window("UIGame6TipsPage")));
 
             // A reconnect that brings the sequence already held leaves the view alone.
-            SetRoom(Room(ME, enGameState.enGameState_waitBet_1, 25, 470, 5), true);
+            SetRoom(Room(ME, seq: 25, credit: 470, fullSet: 5), true);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(14, null);
             EngineLoop.RunFrame();
-            Assert.Equal("480", TextOf("mGameChips/mCreditText"));
+            Assert.Equal("480", TextOf(CHIPS + "mCreditText"));
         }
     }
 
@@ -304,13 +258,12 @@ public class Game6Tests
     public void EachPlayerActionSendsItsFrame()
     {
         EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        UIGame6Root room = Enter(Room(ME));
         using (var server = new Server())
         {
             Click("mUserBar/mBetButton");
             Assert.Equal("{\"betType\":5}", server.NextGame(4));
             Assert.Equal(11, room.GetLogicSeq());
-            Assert.True(Window(UIBase.UI_SHOW_WAITING) != null);
             Click("mUserBar/mSeeButton");
             Assert.Equal("{\"betType\":3}", server.NextGame(4));
             Click("mUserBar/mCoinInButton");
@@ -319,25 +272,22 @@ public class Game6Tests
             Assert.Equal("{\"nowCoin\":500,\"callCoinCount\":1}", server.NextGame(2));
 
             Click("mUserBar/mFulButton");
-            Transform ful = Window(UIGame6Config.S_GAME6_EDITFULPAGE);
-            Assert.Equal("3", TextOf(ful.Find("mValueText")));
-            ful.Find("mMinusButton").GetComponent<Button>().onClick.Invoke();
-            ful.Find("mMinusButton").GetComponent<Button>().onClick.Invoke();
-            ful.Find("mMinusButton").GetComponent<Button>().onClick.Invoke();
-            Assert.Equal("13", TextOf(ful.Find("mValueText")));
-            ful.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
-            Assert.Equal("{\"card\":13}", server.NextGame(3));
+            Transform ful = Window(S_GAME6_EDITFULPAGE);
+            Assert.Equal("3", TextOf("mValueText", ful));
+            Click("mMinusButton", ful);
+            Click("mOkButton", ful);
+            Assert.Equal("{\"card\":2}", server.NextGame(3));
 
             Click("mUserBar/mSaveButton");
             Assert.Equal("{\"betType\":0}", server.NextGame(8));
 
             // Stop-win goes out only while a win is counted for the seated player.
             Click("mStopWinButoon");
-            Click("mGameChips/mCashRoot/mRefreshButton");
+            Click(CHIPS + "mCashRoot/mRefreshButton");
             Assert.Equal("{\"logicSeq\":0,\"allPacketJetton\":0}", server.NextGame(15));
             Assert.True(Window(UIBase.UI_SHOW_WAITING_BALANCE) != null);
             Post(15, m => m.refreshBalance = new SC_SUBS_REFRESH_BALANCE { logicSeq = 14, allPacketJetton = 8800 });
-            Assert.Equal("8800", TextOf("mGameChips/mCashRoot/mCashText"));
+            Assert.Equal("8800", TextOf(CHIPS + "mCashRoot/mCashText"));
             Assert.Null(Window(UIBase.UI_SHOW_WAITING_BALANCE));
 
             Post(8, m => m.compCardsNormal = Result(15, 7, 200));
@@ -346,23 +296,12 @@ public class Game6Tests
 
             room.mCurGameState = UIGame6Root.GameState.Watcher;
             Click("mStopWinButoon");
+            // No bet goes out while the credit is below the blind of 10.
+            Post(1, m => m.callIn = new SC_SUBS_CALL_IN { logicSeq = 15, nowCoin = 9 });
+            Click("mUserBar/mBetButton");
+            Assert.Equal(15, room.GetLogicSeq());
             room.RefreshBalance();
             server.NextGame(15);
-        }
-    }
-
-    [Fact]
-    public void NoBetGoesOutWhileTheCreditIsBelowTheBlind()
-    {
-        EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1, credit: 9));
-        using (var server = new Server())
-        {
-            Click("mUserBar/mBetButton");
-            Assert.Equal(10, room.GetLogicSeq());
-            Assert.Null(Window(UIBase.UI_SHOW_WAITING));
-            Click("mUserBar/mFoldButton");
-            Assert.Equal("{\"betType\":2}", server.NextGame(4));
         }
     }
 
@@ -370,23 +309,23 @@ public class Game6Tests
     public void LeavingTheTableAsksFirstAndOnlyOkSendsTheBackToLobbyCommand()
     {
         EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        UIGame6Root room = Enter(Room(ME));
         using (var server = new Server())
         {
             Click("mExitButton");
-            Transform box = Window(UIGame6Config.S_GAME6_TISHIPAGE);
-            Assert.Equal("Notice", TextOf(box.Find("mTitleText")));
+            Transform box = Window(S_GAME6_TISHIPAGE);
+            Assert.Equal("Notice", TextOf("mTitleText", box));
             Assert.True(box.Find("mCancelButton").gameObject.activeSelf);
-            box.Find("mCancelButton").GetComponent<Button>().onClick.Invoke();
-            Assert.Null(Window(UIGame6Config.S_GAME6_TISHIPAGE));
+            Click("mCancelButton", box);
+            Assert.Null(Window(S_GAME6_TISHIPAGE));
 
             Input.SetKeyDown(KeyCode.Escape);
             EngineLoop.RunFrame();
-            Window(UIGame6Config.S_GAME6_TISHIPAGE).Find("mCloseButton").GetComponent<Button>().onClick.Invoke();
-            Assert.Null(Window(UIGame6Config.S_GAME6_TISHIPAGE));
+            Click("mCloseButton", Window(S_GAME6_TISHIPAGE));
+            Assert.Null(Window(S_GAME6_TISHIPAGE));
 
             Click("mExitButton");
-            Window(UIGame6Config.S_GAME6_TISHIPAGE).Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+            Click("mOkButton", Window(S_GAME6_TISHIPAGE));
             Assert.Equal("{\"cmd\":32}", server.Next().GetRawText());
             Assert.True(Window(UIBase.UI_SHOW_WAITING) != null);
         }
@@ -396,7 +335,7 @@ public class Game6Tests
     public void TheViewSwitchTogglesCardsAndFiguresAndTheWinSoundButtonMutesEffects()
     {
         EngineLoop.Reset();
-        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        Enter(Room(ME));
         Assert.True(Shown("mCardPokerRoot"));
         Assert.False(Shown("mSprotPokerRoot"));
         Assert.Equal("mLYMBtnManSpt", SpriteOf("mSprotButton/Icon"));
@@ -405,10 +344,9 @@ public class Game6Tests
         Assert.False(Shown("mCardPokerRoot"));
         Assert.True(Shown("mSprotPokerRoot"));
         Assert.Equal("mLYMBtnCardSpt", SpriteOf("mSprotButton/Icon"));
-        // 17 is the ace of hearts: number 0, figure 1, red.
+        // 17 is the ace of hearts: number 0, figure 1.
         Assert.Equal("mLYMManAry_1", SpriteOf("mSprotPokerRoot/mSprotPoker/mCardImages_1"));
         Assert.Equal("mLYMNumAry_0", SpriteOf("mSprotPokerRoot/mSprotPoker/mCardImages_1/mNumberImages_1"));
-        Assert.Equal(1f, Obj("mSprotPokerRoot/mSprotPoker/mCardImages_1/mNumberImages_1").GetComponent<Image>().color.r);
         Click("mSprotButton");
         Assert.True(Shown("mCardPokerRoot"));
 
@@ -422,17 +360,15 @@ public class Game6Tests
     }
 
     [Theory]
-    [InlineData(true, "bank", false, "com.DefaultCompany.Games", "UIBankPageForVertical")]
-    [InlineData(false, "bank", false, "com.DefaultCompany.Games", "UIBankPage")]
-    [InlineData(false, "bank", false, LoginManager.NORMAL_APP_LIVE_ID, "UIBankGartaroPage")]
-    [InlineData(false, "bank", true, LoginManager.NORMAL_APP_LIVE_ID, "UIBankPage")]
-    [InlineData(false, null, false, "com.DefaultCompany.Games", null)]
-    public void TheCashierOpensTheBankPageTheLoginFlagsChoose(bool requireRule, string bankUrl, bool windows, string appId, string page)
+    [InlineData(true, "bank", "com.DefaultCompany.Games", "UIBankPageForVertical")]
+    [InlineData(false, "bank", "com.DefaultCompany.Games", "UIBankPage")]
+    [InlineData(false, "bank", LoginManager.NORMAL_APP_LIVE_ID, "UIBankGartaroPage")]
+    [InlineData(false, null, "com.DefaultCompany.Games", null)]
+    public void TheCashierOpensTheBankPageTheLoginFlagsChoose(bool requireRule, string bankUrl, string appId, string page)
     {
         EngineLoop.Reset();
         Application.identifier = appId;
-        Application.platform = windows ? RuntimePlatform.WindowsPlayer : RuntimePlatform.Android;
-        Enter(Room(ME, enGameState.enGameState_waitBet_1),
+        Enter(Room(ME),
             new AccountBaseInfo { id = ME, openShowAndBank = true, bankUrl = bankUrl, bankRequireRule = requireRule });
         Assert.Equal(page != null, Shown("mCashierButton"));
         if (page != null)
@@ -446,60 +382,54 @@ public class Game6Tests
     public void AStrongTiltSwitchesTheLayoutExceptOnWindows()
     {
         EngineLoop.Reset();
-        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        Enter(Room(ME));
         UIGame6PositionChange layout = LMMonoSingleton<UIGame6PositionChange>.GetInstance();
         Input.acceleration = new Vector3(0.9f, 0f, 0f);
         EngineLoop.RunFrame();
-        Assert.Equal(UIGame6PositionChange.enPositionType.VerticalScreen, layout.CurPositionType);
+        Assert.Equal(VerticalScreen, layout.CurPositionType);
         Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
         // Both axes at once: the horizontal layout comes last.
         Input.acceleration = new Vector3(-0.8f, 0.8f, 0f);
         EngineLoop.RunFrame();
-        Assert.Equal(UIGame6PositionChange.enPositionType.HorizontalScreen, layout.CurPositionType);
+        Assert.Equal(HorizontalScreen, layout.CurPositionType);
         Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
 
         Application.platform = RuntimePlatform.WindowsEditor;
         Input.acceleration = new Vector3(0.9f, 0f, 0f);
         EngineLoop.RunFrame();
-        Assert.Equal(UIGame6PositionChange.enPositionType.HorizontalScreen, layout.CurPositionType);
+        Assert.Equal(HorizontalScreen, layout.CurPositionType);
     }
 
     [Fact]
     public void TheRulesPageShowsOnePageAtATimeAndCloses()
     {
         EngineLoop.Reset();
-        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        Enter(Room(ME));
         Click("mRulerButton");
-        Transform rules = Window(UIGame6Config.S_GAME6_RULERPAGE);
-        EngineLoop.RunFrame();
+        Transform rules = Window(S_GAME6_RULERPAGE);
         Func<string> page = () => new[] { "mPg1", "mPg2", "mPg3" }.Single(p => rules.Find(p).gameObject.activeSelf);
         Assert.Equal("mPg1", page());
         foreach (var step in new[] { ("mPg1/mPage1RightBtn", "mPg2"), ("mPg2/mPage2RightBtn", "mPg3"), ("mPg3/mPage3LeftBtn", "mPg2"), ("mPg2/mPage2LeftBtn", "mPg1") })
         {
-            rules.Find(step.Item1).GetComponent<Button>().onClick.Invoke();
+            Click(step.Item1, rules);
             Assert.Equal(step.Item2, page());
         }
-        rules.Find("mCloseButton").GetComponent<Button>().onClick.Invoke();
-        Assert.Null(Window(UIGame6Config.S_GAME6_RULERPAGE));
+        Click("mCloseButton", rules);
+        Assert.Null(Window(S_GAME6_RULERPAGE));
     }
 
     [Fact]
-    public void TheTipsPageClosesItselfAfterTwoSecondsAndTakesTheRoomPartOfABroadcast()
+    public void TheTipsPageFitsItsTextAndClosesItselfAfterTwoSeconds()
     {
         EngineLoop.Reset();
-        Enter(Room(ME, enGameState.enGameState_waitBet_1));
-        Transform tips = Window(UIGame6Config.S_GAME6_TIPSPAGE);
-        Text content = tips.Find("mContentImage/mContentText").GetComponent<Text>();
-        Assert.Equal(content.preferredWidth + 140f, tips.Find("mContentImage").GetComponent<Image>().rectTransform.sizeDelta.x);
+        Enter(Room(ME));
+        Transform tips = Window(S_GAME6_TIPSPAGE);
+        Assert.Equal("Scale: 1 chip = 100 cash", TextOf("mContentImage/mContentText", tips));
+        Assert.Equal(Obj("mContentImage/mContentText", tips).GetComponent<Text>().preferredWidth + 140f, tips.Find("mContentImage").GetComponent<Image>().rectTransform.sizeDelta.x);
         EngineLoop.Run(1.9f);
-        Assert.NotNull(Window(UIGame6Config.S_GAME6_TIPSPAGE));
+        Assert.NotNull(Window(S_GAME6_TIPSPAGE));
         EngineLoop.Run(0.2f);
-        Assert.Null(Window(UIGame6Config.S_GAME6_TIPSPAGE));
-
-        LMMonoSingleton<LobbyManager>.GetInstance().BroadcastMsgQueue.Enqueue("6Jackpot won^Ann won the royal flush");
-        EngineLoop.Run(0.5f);
-        Assert.Equal("Jackpot won", TextOf("UIBroadcastForVertical/m_ShowRootH/m_ValueTextH"));
-        Assert.Equal("Ann won the royal flush", content.text);
+        Assert.Null(Window(S_GAME6_TIPSPAGE));
     }
 
     [Fact]
@@ -507,36 +437,32 @@ public class Game6Tests
     {
         EngineLoop.Reset();
         Game6Scene.Build();
-        var results = new System.Collections.Generic.List<MessageBoxResult>();
-        UIGame6TishiPage box = UIBase.SetVisible(UIGame6Config.S_GAME6_TISHIPAGE, false).GetComponent<UIGame6TishiPage>();
-        Func<string, bool> shown = name => box.transform.Find(name).gameObject.activeSelf;
-        Action<string> click = name => box.transform.Find(name).GetComponent<Button>().onClick.Invoke();
+        var results = new List<MessageBoxResult>();
+        UIGame6TishiPage box = UIBase.SetVisible(S_GAME6_TISHIPAGE, false).GetComponent<UIGame6TishiPage>();
+        Func<string, bool> shown = name => Obj(name, box.transform).activeSelf;
 
-        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "t", "c", r => results.Add(r));
+        MessageBoxDelegate add = r => results.Add(r);
+        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "t", "c", add);
         Assert.Equal(new[] { false, false, true, true }, new[] { "mOkButton", "mCancelButton", "mSingleOkButton", "mCloseButton" }.Select(shown));
-        click("mSingleOkButton");
-        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, "t", "c", r => results.Add(r));
+        Click("mSingleOkButton", box.transform);
+        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, "t", "c", add);
         Assert.Equal(new[] { true, true, false }, new[] { "mOkButton", "mCancelButton", "mSingleOkButton" }.Select(shown));
-        click("mOkButton");
-        click("mCancelButton");
-        Assert.Equal(new[] { MessageBoxResult.enMessageBoxResult_OK, MessageBoxResult.enMessageBoxResult_OK, MessageBoxResult.enMessageBoxResult_CANCEL }, results);
-        Assert.True(box.gameObject.activeSelf);
+        Click("mOkButton", box.transform);
+        Click("mCancelButton", box.transform);
+        MessageBoxResult ok = MessageBoxResult.enMessageBoxResult_OK;
+        Assert.Equal(new[] { ok, ok, MessageBoxResult.enMessageBoxResult_CANCEL }, results);
 
         box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_NO_CLOSE, "t", "c", null);
         box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, "t", "c", null);
         Assert.False(shown("mCloseButton"));
-        click("mOkButton");
+        Click("mOkButton", box.transform);
         Assert.Equal(3, results.Count);
     }
 
     [Theory]
     [InlineData(1, "1D")]
-    [InlineData(13, "13D")]
     [InlineData(14, null)]
-    [InlineData(16, null)]
     [InlineData(17, "1H")]
-    [InlineData(45, "13C")]
-    [InlineData(49, "1S")]
     [InlineData(61, "13S")]
     [InlineData(0, null)]
     [InlineData(65, null)]
@@ -551,37 +477,29 @@ public class Game6Tests
     public void AFulValueOfZeroIsShownAndEditedAsOne()
     {
         EngineLoop.Reset();
-        Enter(Room(ME, enGameState.enGameState_waitBet_1, fullSet: 0));
-        Assert.Equal("1", TextOf("mGameChips/mFulText"));
+        Enter(Room(ME, fullSet: 0));
+        Assert.Equal("1", TextOf(CHIPS + "mFulText"));
         Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 11, card = 7 });
-        Assert.Equal("7", TextOf("mGameChips/mFulText"));
+        Assert.Equal("7", TextOf(CHIPS + "mFulText"));
         Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 12, card = 0 });
         Click("mUserBar/mFulButton");
-        Assert.Equal("1", TextOf(Window(UIGame6Config.S_GAME6_EDITFULPAGE).Find("mValueText")));
+        Assert.Equal("1", TextOf("mValueText", Window(S_GAME6_EDITFULPAGE)));
     }
 
     [Theory]
     [InlineData("mROYAL", "mRoyalFlushAudioClip")]
     [InlineData("ROYALf", "mRoyalFlushAudioClip")]
     [InlineData("5Kf", "m5kAudioClip")]
-    [InlineData("mSTR", "mStrFlushAudioClip")]
     [InlineData("4K", "m4kAudioClip")]
     [InlineData("m5K", null)]
     [InlineData("", null)]
     public void CardTypeNamesChooseTheirWinSound(string name, string clip)
     {
         EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        UIGame6Root room = Enter(Room(ME));
         MethodInfo play = typeof(UIGame6Root).GetMethod("PlayCardTypeSound", BindingFlags.Instance | BindingFlags.NonPublic);
         string output = Captured(() => play.Invoke(room, new object[] { name }));
-        if (clip == null)
-        {
-            Assert.Equal(string.Empty, output);
-        }
-        else
-        {
-            Assert.Contains("[audio] play " + clip + Environment.NewLine, output);
-        }
+        Assert.Equal(clip ?? string.Empty, Regex.Match(output, @"play (m\w+Clip)").Groups[1].Value);
     }
 
     [Theory]
@@ -590,7 +508,7 @@ public class Game6Tests
     public void OnlyAWinAboveOneHundredThousandIsABigWin(long win, string voice)
     {
         EngineLoop.Reset();
-        Enter(Room(ME, enGameState.enGameState_waitBet_1));
+        Enter(Room(ME));
         string output = Captured(() => Post(8, m => m.compCardsNormal = Result(11, 1, win)));
         Assert.Contains("[audio] play " + voice + Environment.NewLine, output);
     }

@@ -32,13 +32,13 @@ public class Game7Tests
         return Enumerable.Range(0, panel.childCount).Select(panel.GetChild).Where(t => t.gameObject.activeSelf).Select(t => t.name).ToArray();
     }
 
-    // The texts of each row of a page's horizontal list, "|"-joined.
+    // The texts of each row of a page's horizontal list (its own text children), "|"-joined.
     private static string[] Rows(string page)
     {
         EngineLoop.RunFrame();
         Transform content = sRoot.Find("mDataPanel/" + page + "/mScrollH/viewport/mContentH");
-        return Enumerable.Range(0, content.childCount)
-            .Select(i => string.Join("|", content.GetChild(i).GetComponentsInChildren<Text>().Take(5).Select(t => t.text))).ToArray();
+        return Enumerable.Range(0, content.childCount).Select(content.GetChild)
+            .Select(row => string.Join("|", Enumerable.Range(0, row.childCount).Select(c => row.GetChild(c).GetComponent<Text>().text))).ToArray();
     }
 
     private static string Banner()
