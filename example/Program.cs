@@ -165,7 +165,21 @@ namespace Example
                 Type t = parameters[i].ParameterType;
                 try
                 {
-                    if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))
+                    // An object argument names its type: {"Game7.PayoutData": {...}}.
+                    if (t == typeof(object) && args[i].ValueKind == JsonValueKind.Object)
+                    {
+                        JsonProperty typed = args[i].EnumerateObject().First();
+                        values[i] = JsonSerializer.Deserialize(typed.Value.GetRawText(), typeof(UIWhirlScp).Assembly.GetType(typed.Name), options);
+                    }
+                    else if (t.IsArray && typeof(Component).IsAssignableFrom(t.GetElementType()))
+                    {
+                        JsonElement[] names = args[i].EnumerateArray().ToArray();
+                        Array items = Array.CreateInstance(t.GetElementType(), names.Length);
+                        for (int n = 0; n < names.Length; n++)
+                            items.SetValue(Find(names[n].GetString(), false).GetComponent(t.GetElementType()), n);
+                        values[i] = items;
+                    }
+                    else if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t))
                         values[i] = JsonSerializer.Deserialize(args[i].GetRawText(), t, options);
                     else if (Find(args[i].GetString(), false) is GameObject go)
                         values[i] = t == typeof(GameObject) ? (object)go : go.GetComponent(t);

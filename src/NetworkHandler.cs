@@ -1,3 +1,4 @@
+using System.Text.Encodings.Web;
 using System.Text.Json;
 using ClientProto;
 using LobbyLogic.NW;
@@ -9,6 +10,8 @@ public static class NetworkHandler
     const int EVENT_REFRESH_ROOM = 6;
     const int EVENT_GAME_MESSAGE = 9;
     const int EVENT_RECONNECT = 14;
+
+    static readonly JsonSerializerOptions sFrameOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     static NetClient mClient;
     static float mLastActionTime;
@@ -32,7 +35,7 @@ public static class NetworkHandler
 
     public static void SendGameMessage(_MsgCode code, string gameId, int subCmd, string content)
     {
-        Send(JsonSerializer.Serialize(new { cmd = (int)code, gameid = gameId, subCmd = subCmd, content = content }));
+        Send(JsonSerializer.Serialize(new { cmd = (int)code, gameid = gameId, subCmd = subCmd, content = content }, sFrameOptions));
     }
 
     public static void SendLobbyMessage(string message, bool showWaiting)
@@ -48,7 +51,7 @@ public static class NetworkHandler
     public static void RevertGame()
     {
         SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo();
-        Send(JsonSerializer.Serialize(new { cmd = (int)_MsgCode.CMD_ROOM_ENTER, gameid = room?.gameid, roomid = room?.roomid }));
+        Send(JsonSerializer.Serialize(new { cmd = (int)_MsgCode.CMD_ROOM_ENTER, gameid = room?.gameid, roomid = room?.roomid }, sFrameOptions));
     }
 
     public static void HandleFrames()

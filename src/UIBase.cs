@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The window manager: each window is the prefab "Prefabs/UI/<name>", instantiated once and kept by name.
+// The window manager: each window is the prefab "Prefabs/UI/<name>", instantiated when it opens and kept by name until it is hidden.
 public static class UIBase
 {
     public const string UI_SHOW_WAITING = "UIShowWaiting";
@@ -33,12 +33,14 @@ public static class UIBase
         return window;
     }
 
+    // A hidden window is dropped: the next SetVisible opens it afresh.
     public static void HideWindow(string name)
     {
         GameObject window;
-        if (mWindows.TryGetValue(name, out window) && window != null)
+        if (mWindows.TryGetValue(name, out window))
         {
-            window.SetActive(false);
+            mWindows.Remove(name);
+            Object.Destroy(window);
         }
     }
 

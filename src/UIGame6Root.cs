@@ -157,11 +157,6 @@ public class UIGame6Root : MonoBehaviour
         return _instance;
     }
 
-    public static UIGame6Root Instance
-    {
-        get { return GetInstance(); }
-    }
-
     /// <summary>
     /// The broadcast banner hands over the room part of a game-6 broadcast; it shows as a tip.
     /// </summary>

@@ -23,16 +23,7 @@ namespace UnityEngine
 
         public void Play()
         {
-            if (clip == null)
-            {
-                return;
-            }
-            mPlaying = true;
-            mPlayFrame = Time.frameCount;
-            if (!mute)
-            {
-                Console.WriteLine("[audio] play " + clip.name);
-            }
+            PlayOneShot(clip);
         }
 
         // Plays a clip once on top of what the source plays; the source's clip stays.

@@ -207,6 +207,7 @@ public class Game6Tests
         Assert.False(Shown(CARDS + "mCardImages_6"));
         EngineLoop.Run(4f);
         Assert.Equal("4D", SpriteOf(CARDS + "mCardImages_6"));
+        Assert.False(Shown(CARDS + "mLogo"));
 
         string output = Captured(() =>
         {
@@ -231,7 +232,7 @@ public class Game6Tests
         UIGame6Root room = Enter(Room(ME));
         using (var server = new Server())
         {
-            // 10 accepts 10..12; 13 is a message lost in between.
+            // 10 accepts 10..12; 13 means one was lost.
             Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 13, card = 9 });
             Assert.Equal(-1, room.GetLogicSeq());
             JsonElement revert = server.Next();

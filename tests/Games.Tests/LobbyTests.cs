@@ -119,18 +119,16 @@ public class LobbyTests
         LobbyWindows.Register();
         GameObject page = UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false);
         page.GetComponent<UITakeCoinPage>().SetTakeCoinPage(5000L, 100L, 2000L, "4", "room7", 1, 3, true, 0L);
-
-        UIBase.HideWindow(UIBase.UI_TAKE_COIN_PAGE);
-        Assert.False(page.activeSelf);
         Assert.Same(page, UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false));
         Assert.True(page.activeInHierarchy);
         Assert.Equal("5000", page.transform.Find("mCoinText").GetComponent<Text>().text);
         Assert.Equal("100", page.transform.Find("mMinGoldText").GetComponent<Text>().text);
         Assert.Equal("2000", page.transform.Find("mMaxGoldText").GetComponent<Text>().text);
 
-        // A window whose object is gone is loaded anew; a name with no prefab opens nothing.
-        UnityEngine.Object.Destroy(page);
+        // A hidden window is gone; it opens afresh. A name with no prefab opens nothing.
+        UIBase.HideWindow(UIBase.UI_TAKE_COIN_PAGE);
         EngineLoop.RunFrame();
+        Assert.True(page == null);
         GameObject again = UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false);
         Assert.NotSame(page, again);
         Assert.True(again.activeInHierarchy);
