@@ -1,4 +1,3 @@
-using TexaspokerProto;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,7 +30,7 @@ namespace RENNOLIA.PokerBase
         public long GetMinBet()
         {
             ClientProto.SC_CMD_ROOM_ENTER_body roomEnter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo();
-            return JsonUtility.FromJson<TexasRoomInfo>(roomEnter.roomInfo.fixRoomPrivate).minBet;
+            return JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(roomEnter.roomInfo.fixRoomPrivate).minBet;
         }
 
         public void ShowTip(string strTip)

@@ -47,5 +47,6 @@ namespace ClientProto
     {
         public long minGold;
         public long maxGold;
+        public long minBet;
     }
 }

@@ -2,20 +2,9 @@ using System;
 
 namespace TexaspokerProto
 {
-    /// <summary>
-    /// The game's part of the Texas room settings, read from the same fixRoomPrivate JSON as
-    /// ClientProto.FixRoomTexasInfo (the buy-in limits).
-    /// </summary>
-    [Serializable]
-    public class TexasRoomInfo
-    {
-        public long minBet;
-    }
-
     [Serializable]
     public class PotCmpRes
     {
-        public int potIndex;
         public long winJetton;
     }
 

@@ -40,7 +40,7 @@ namespace UnityEngine
                 {
                     field.SetValue(obj, System.Array.CreateInstance(type.GetElementType(), 0));
                 }
-                else if (type.IsClass && type.IsSerializable && !type.IsArray && type != typeof(string))
+                else if (type.IsClass && type.IsDefined(typeof(System.SerializableAttribute), false) && !type.IsArray && type != typeof(string))
                 {
                     FillMissing(field.GetValue(obj), depth + 1);
                 }
