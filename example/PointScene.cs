@@ -36,7 +36,7 @@ namespace Example
             LobbyWindows.Register();
             SceneBuilder.Sizes["RootForPointGame.mFivePlayerSeats"] = FIVE_SEATS.Length;
             SceneBuilder.Sizes["RootForPointGame.mSevenPlayerSeats"] = SEVEN_SEATS.Length;
-            SceneBuilder.Sizes["UIPointPlayerPoker.mBetStateSprites"] = 5;
+            SceneBuilder.Sizes["UIPointPlayerPoker.mBetStateSprites"] = System.Enum.GetValues(typeof(BetStatus)).Length;
             SceneBuilder.Sizes["UIPointPlayerPoker.mPokerSprites"] = 28;
 
             RootForPointGame root = SceneBuilder.Create<RootForPointGame>("point");

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // The program's start: connects to the server named in the settings file, hands what arrives to the
-// game on each frame, and enters the game once the account and the room are in.
+// game on each frame, enters the game once the account and the room are in, and closes the connection
+// when the scene goes.
 public class GameStart : MonoBehaviour
 {
     bool mStarted;
@@ -25,5 +26,10 @@ public class GameStart : MonoBehaviour
         {
             UIGame6Root.GetInstance().MyStart();
         }
+    }
+
+    void OnDestroy()
+    {
+        NetworkHandler.Close();
     }
 }

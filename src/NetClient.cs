@@ -10,13 +10,15 @@ using UnityEngine;
 namespace LobbyLogic.NW
 {
     // The connection to the game server: text frames over a WebSocket. Received frames wait in a
-    // queue until the frame loop takes them (NetworkHandler.HandleFrames).
+    // queue until the frame loop takes them (NetworkHandler.HandleFrames). Once closed, its pending
+    // work ends quietly.
     public class NetClient
     {
         readonly ClientWebSocket mSocket = new ClientWebSocket();
         readonly ConcurrentQueue<string> mReceived = new ConcurrentQueue<string>();
         readonly SemaphoreSlim mSendLock = new SemaphoreSlim(1, 1);
         Task mConnecting;
+        volatile bool mClosed;
 
         public void Connect(string url)
         {
@@ -25,7 +27,7 @@ namespace LobbyLogic.NW
             {
                 if (t.IsFaulted)
                 {
-                    Debug.LogError("connect to " + url + " failed: " + t.Exception.GetBaseException().Message);
+                    LogError("connect to " + url + " failed: " + t.Exception.GetBaseException().Message);
                     return Task.CompletedTask;
                 }
                 return ReceiveLoop();
@@ -44,7 +46,16 @@ namespace LobbyLogic.NW
 
         public void Close()
         {
+            mClosed = true;
             mSocket.Abort();
+        }
+
+        void LogError(string message)
+        {
+            if (!mClosed)
+            {
+                Debug.LogError(message);
+            }
         }
 
         async Task SendAsync(string frame)
@@ -57,7 +68,7 @@ namespace LobbyLogic.NW
             }
             catch (Exception e)
             {
-                Debug.LogError("send failed: " + e.GetBaseException().Message);
+                LogError("send failed: " + e.GetBaseException().Message);
             }
             finally
             {
@@ -88,7 +99,7 @@ namespace LobbyLogic.NW
             }
             catch (Exception e)
             {
-                Debug.LogError("connection lost: " + e.GetBaseException().Message);
+                LogError("connection lost: " + e.GetBaseException().Message);
             }
         }
     }

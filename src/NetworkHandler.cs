@@ -25,12 +25,18 @@ public static class NetworkHandler
 
     public static void Connect(string url)
     {
+        Close();
+        mClient = new NetClient();
+        mClient.Connect(url);
+    }
+
+    public static void Close()
+    {
         if (mClient != null)
         {
             mClient.Close();
+            mClient = null;
         }
-        mClient = new NetClient();
-        mClient.Connect(url);
     }
 
     public static void SendGameMessage(_MsgCode code, string gameId, int subCmd, string content)
@@ -51,7 +57,7 @@ public static class NetworkHandler
     public static void RevertGame()
     {
         SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo();
-        Send(JsonSerializer.Serialize(new { cmd = (int)_MsgCode.CMD_ROOM_ENTER, gameid = room?.gameid, roomid = room?.roomid }, sFrameOptions));
+        Send(JsonSerializer.Serialize(new { cmd = (int)_MsgCode.CMD_ROOM_ENTER, gameid = room.gameid, roomid = room.roomid }, sFrameOptions));
     }
 
     public static void HandleFrames()

@@ -11,15 +11,8 @@ public class UITakeCoinPage : MonoBehaviour
     [SerializeField]
     Text mMaxGoldText;
 
-    string mGameId;
-    string mRoomId;
-    int mChairId;
-
     public void SetTakeCoinPage(long coin, long minGold, long maxGold, string gameId, string roomId, int count, int chairId, bool sitDown, long takeCoin)
     {
-        mGameId = gameId;
-        mRoomId = roomId;
-        mChairId = chairId;
         mCoinText.text = coin.ToString();
         mMinGoldText.text = minGold.ToString();
         mMaxGoldText.text = maxGold.ToString();

@@ -8,14 +8,12 @@ namespace RENNOLIA.PokerBase
             enPlayerMode_Watch,
         }
 
+        // 0 is no bet this turn (UIGame4Player.ResetBetState).
         public enum PlayerBetState
         {
             None,
-            Check,
             Call,
             Raise,
-            AllIn,
-            Fold,
         }
 
         public enum SoundType

@@ -62,12 +62,12 @@ namespace Game6
         }
 
         /// <summary>
-        /// Takes the seat's state; clear hides every button.
+        /// Takes the seat's state; clear, or a state other than Player, hides every button.
         /// </summary>
         public void Init(UIGame6Root.GameState state, bool clear)
         {
             mState = state;
-            if (clear)
+            if (clear || state != UIGame6Root.GameState.Player)
             {
                 ShowBetFoldButton(false, false, false, false);
                 ShowCoinButton(false, false, 3);

@@ -7,7 +7,6 @@ namespace Game7
 {
     public class UIGame7Root : MonoBehaviour
     {
-        private const string GAME_ID = "7";
         private const int SUB_HISTORY_DETAIL = 10;
 
         public static UIGame7Root Instance { get; private set; }
@@ -48,13 +47,17 @@ namespace Game7
             lineText.text = new string('_', count);
         }
 
+        /// <summary>
+        /// Sends the detail request as a game message of the entered room's game.
+        /// </summary>
         public void SendHistoryDetail(int gameType, string str_gameIssue, int num)
         {
+            string gameId = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo().gameid;
             HistoryDetailRequest request = new HistoryDetailRequest();
             request.gameType = gameType;
             request.gameIssue = str_gameIssue;
             request.roomId = num;
-            UIBase.SendMessageWS(_MsgCode.CMD_GAME_MESSAGE, GAME_ID, SUB_HISTORY_DETAIL, JsonUtility.ToJson(request));
+            UIBase.SendMessageWS(_MsgCode.CMD_GAME_MESSAGE, gameId, SUB_HISTORY_DETAIL, JsonUtility.ToJson(request));
         }
 
         [Serializable]

@@ -49,7 +49,5 @@ namespace DominoProto
         BetStatus_None,
         BetStatus_Call,
         BetStatus_Raise,
-        BetStatus_AllIn,
-        BetStatus_Fold,
     }
 }

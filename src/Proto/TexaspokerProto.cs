@@ -11,8 +11,6 @@ namespace TexaspokerProto
     [Serializable]
     public class CmpPlayer
     {
-        public int CharId;
-        public string playerid;
         public long finalJetton;
         public int cardType;
     }

@@ -29,9 +29,10 @@ namespace DG.Tweening
             return Play(new Sequence());
         }
 
+        // No tween here is given an id, so only a target can match.
         public static int Kill(object targetOrId, bool complete = false)
         {
-            List<Tween> found = sTweens.FindAll(t => t.mActive && (Equals(t.id, targetOrId) || Equals(t.target, targetOrId)));
+            List<Tween> found = sTweens.FindAll(t => t.mActive && Equals(t.target, targetOrId));
             found.ForEach(t => t.Kill(complete));
             return found.Count;
         }

@@ -6,8 +6,7 @@ namespace DG.Tweening
 {
     public abstract class Tween
     {
-        public object id;
-        public object target;
+        internal object target;
         internal float mDuration;
         internal int mLoops = 1;
         internal Ease mEase = Ease.OutQuad;

@@ -26,8 +26,14 @@ namespace GameServerStandIn
             Task.Run(AcceptLoop);
         }
 
+        // The clients' connections are dropped first: closing the listener alone would write an HTTP
+        // answer into them.
         public void Stop()
         {
+            foreach (WebSocket client in mClients.Keys)
+            {
+                client.Abort();
+            }
             mListener.Close();
         }
 

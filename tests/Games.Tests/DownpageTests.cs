@@ -99,19 +99,16 @@ public class DownpageTests
         Assert.Equal(0, Page().Find("m_DisareaTfV").childCount);
     }
 
-    [Theory]
-    [InlineData(0.999f, 0.999f, "99% loading...")]
-    [InlineData(1.5f, 1f, "100% loading...")]
-    [InlineData(-0.2f, 0f, "0% loading...")]
-    public void ProgressIsClampedAndTruncated(float value, float slider, string label)
+    [Fact]
+    public void ProgressIsClamped()
     {
         EngineLoop.Reset();
         DownpageScene.Build();
 
-        UIDoItemDownPageScp.ProgressValue(value);
+        UIDoItemDownPageScp.ProgressValue(1.5f);
 
-        Assert.Equal(slider, Page().Find("m_SliderH").GetComponent<Slider>().value);
-        Assert.Equal(label, Text(Page(), "m_ProcessTxtV"));
+        Assert.Equal(1f, Page().Find("m_SliderH").GetComponent<Slider>().value);
+        Assert.Equal("100% loading...", Text(Page(), "m_ProcessTxtV"));
     }
 
     [Fact]

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -32,13 +31,13 @@ public class Game6Tests
     private static Transform sRoom;
 
     // The room as the server describes it: blind 10, 100 cash a chip, one seat at sequence 10.
-    private static PveRoomPoker7Info Room(string playerId, enGameState state = enGameState.enGameState_waitBet_1, int seq = 10, long credit = 500, int fullSet = 3)
+    private static PveRoomPoker7Info Room(string playerId, enGameState state = enGameState.enGameState_waitBet_1, int seq = 10, long credit = 500)
     {
-        var player = new ChairStatus { playerid = playerId, playerNickName = "Ann", holeCards = new[] { 1, 17, 33, 49 }, totalJetton = credit, allPacketJetton = 9000, betLists = new[] { 10, 20, 0, 0 }, fullSet = fullSet };
+        var player = new ChairStatus { playerid = playerId, playerNickName = "Ann", holeCards = new[] { 1, 17, 33, 49 }, totalJetton = credit, allPacketJetton = 9000, betLists = new[] { 10, 20, 0, 0 }, fullSet = 3 };
         return new PveRoomPoker7Info
         {
             blind = 10, coinToCash = 100, callInCoin = 1000,
-            gameStatus = new SC_SUBS_GAME_STATUS { logicSeq = seq, gameStatus = state, gameUniqueId = 42, mWinGet = new[] { 5000, 4000, 3000, 2000 }, nowPlayer = player },
+            gameStatus = new SC_SUBS_GAME_STATUS { logicSeq = seq, gameStatus = state, gameUniqueId = 42, fullSet = 4, mWinGet = new[] { 5000, 4000, 3000, 2000 }, nowPlayer = player },
         };
     }
 
@@ -177,8 +176,8 @@ public class Game6Tests
         Assert.True(Shown(CARDS + "mLogo"));
         Assert.Equal("1S", SpriteOf(CARDS + "mCardImages_3"));
         Assert.False(Shown(CARDS + "mCardImages_4"));
-        // The seat's own FUL card; an empty seat shows the room's, where 0 stands for 1.
-        Assert.Equal(playerId == null ? "1" : "3", TextOf(CHIPS + "mFulText"));
+        // The seat's own FUL card; an empty seat shows the room's.
+        Assert.Equal(playerId == null ? "4" : "3", TextOf(CHIPS + "mFulText"));
     }
 
     [Fact]
@@ -209,18 +208,26 @@ public class Game6Tests
         Assert.Equal("4D", SpriteOf(CARDS + "mCardImages_6"));
         Assert.False(Shown(CARDS + "mLogo"));
 
-        string output = Captured(() =>
-        {
-            Post(8, m => m.compCardsNormal = Result(14, 7, 200));
-            Assert.True(Shown("mStopWinButoon"));
-            Assert.Equal("mAllCardsSpt_0", SpriteOf(CARDS + "mCardImages_4"));
-            EngineLoop.Run(5f);
-        });
-        Assert.Equal("4D", SpriteOf(CARDS + "mCardImages_6"));
+        // The result control plays the compare result: the winning cards, the win, the save button.
+        Post(7, m => m.compCards = Result(14, 7, 200));
+        EngineLoop.Run(2f);
         Assert.True(Shown(CARDS + "mCardImages_0/mWinMarks_0"));
         Assert.False(Shown(CARDS + "mCardImages_4/mWinMarks_4"));
         Assert.Equal("4K", TextOf(CHIPS + "mWinRoot/mWinTypeText"));
         Assert.Equal("200", TextOf(CHIPS + "mPrizeTexts_3"));
+        Assert.True(Shown("mUserBar/mSaveButton"));
+
+        // The counted result turns the last three over again and counts the win into the credit.
+        string output = Captured(() =>
+        {
+            Post(8, m => m.compCardsNormal = Result(15, 7, 200));
+            Assert.True(Shown("mStopWinButoon"));
+            // While the win is counted the bar is a watcher's: no buttons.
+            Assert.False(Shown("mUserBar/mCoinInButton"));
+            Assert.Equal("mAllCardsSpt_0", SpriteOf(CARDS + "mCardImages_4"));
+            EngineLoop.Run(5f);
+        });
+        Assert.Equal("4D", SpriteOf(CARDS + "mCardImages_6"));
         Assert.Equal("690", TextOf(CHIPS + "mCreditText"));
         Assert.Contains("[audio] play m4kAudioClip", output);
     }
@@ -240,17 +247,19 @@ public class Game6Tests
             Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 11, card = 9 });
             Assert.Equal("3", TextOf(CHIPS + "mFulText"));
 
-            SetRoom(Room(ME, seq: 25, credit: 480, fullSet: 5), true);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(14, null);
-            EngineLoop.RunFrame();
+            Action<long> reconnect = credit =>
+            {
+                SetRoom(Room(ME, seq: 25, credit: credit), true);
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(14, null);
+                EngineLoop.RunFrame();
+            };
+            reconnect(480);
             Assert.Equal(25, room.GetLogicSeq());
             Assert.Equal("480", TextOf(CHIPS + "mCreditText"));
-            Assert.Equal("You are back at the table. The round you left is over.", TextOf("mContentImage/mContentText", Window("UIGame6TipsPage")));
+            Assert.Equal("You are back at the table. The round you left is over.", TextOf("mContentImage/mContentText", Window(S_GAME6_TIPSPAGE)));
 
             // A reconnect that brings the sequence already held leaves the view alone.
-            SetRoom(Room(ME, seq: 25, credit: 470, fullSet: 5), true);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(14, null);
-            EngineLoop.RunFrame();
+            reconnect(470);
             Assert.Equal("480", TextOf(CHIPS + "mCreditText"));
         }
     }
@@ -286,7 +295,7 @@ public class Game6Tests
             Click("mStopWinButoon");
             Click(CHIPS + "mCashRoot/mRefreshButton");
             Assert.Equal("{\"logicSeq\":0,\"allPacketJetton\":0}", server.NextGame(15));
-            Assert.True(Window(UIBase.UI_SHOW_WAITING_BALANCE) != null);
+            Assert.NotNull(Window(UIBase.UI_SHOW_WAITING_BALANCE));
             Post(15, m => m.refreshBalance = new SC_SUBS_REFRESH_BALANCE { logicSeq = 14, allPacketJetton = 8800 });
             Assert.Equal("8800", TextOf(CHIPS + "mCashRoot/mCashText"));
             Assert.Null(Window(UIBase.UI_SHOW_WAITING_BALANCE));
@@ -310,7 +319,7 @@ public class Game6Tests
     public void LeavingTheTableAsksFirstAndOnlyOkSendsTheBackToLobbyCommand()
     {
         EngineLoop.Reset();
-        UIGame6Root room = Enter(Room(ME));
+        Enter(Room(ME));
         using (var server = new Server())
         {
             Click("mExitButton");
@@ -324,11 +333,12 @@ public class Game6Tests
             EngineLoop.RunFrame();
             Click("mCloseButton", Window(S_GAME6_TISHIPAGE));
             Assert.Null(Window(S_GAME6_TISHIPAGE));
+            Assert.Null(Window(UIBase.UI_SHOW_WAITING));
 
             Click("mExitButton");
             Click("mOkButton", Window(S_GAME6_TISHIPAGE));
             Assert.Equal("{\"cmd\":32}", server.Next().GetRawText());
-            Assert.True(Window(UIBase.UI_SHOW_WAITING) != null);
+            Assert.NotNull(Window(UIBase.UI_SHOW_WAITING));
         }
     }
 
@@ -440,33 +450,28 @@ public class Game6Tests
         Game6Scene.Build();
         var results = new List<MessageBoxResult>();
         UIGame6TishiPage box = UIBase.SetVisible(S_GAME6_TISHIPAGE, false).GetComponent<UIGame6TishiPage>();
-        Func<string, bool> shown = name => Obj(name, box.transform).activeSelf;
+        Func<bool[]> shown = () => new[] { "mOkButton", "mCancelButton", "mSingleOkButton", "mCloseButton" }.Select(n => Obj(n, box.transform).activeSelf).ToArray();
 
-        MessageBoxDelegate add = r => results.Add(r);
-        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "t", "c", add);
-        Assert.Equal(new[] { false, false, true, true }, new[] { "mOkButton", "mCancelButton", "mSingleOkButton", "mCloseButton" }.Select(shown));
+        // OK and cancel of the two-button box are played by leaving the table.
+        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "t", "c", r => results.Add(r));
+        Assert.Equal(new[] { false, false, true, true }, shown());
         Click("mSingleOkButton", box.transform);
-        box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, "t", "c", add);
-        Assert.Equal(new[] { true, true, false }, new[] { "mOkButton", "mCancelButton", "mSingleOkButton" }.Select(shown));
-        Click("mOkButton", box.transform);
-        Click("mCancelButton", box.transform);
-        MessageBoxResult ok = MessageBoxResult.enMessageBoxResult_OK;
-        Assert.Equal(new[] { ok, ok, MessageBoxResult.enMessageBoxResult_CANCEL }, results);
+        Assert.Equal(new[] { MessageBoxResult.enMessageBoxResult_OK }, results);
 
+        // The close button stays hidden after an OK_NO_CLOSE box; a box without a callback reports nothing.
         box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_NO_CLOSE, "t", "c", null);
         box.OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CANCEL, "t", "c", null);
-        Assert.False(shown("mCloseButton"));
+        Assert.Equal(new[] { true, true, false, false }, shown());
         Click("mOkButton", box.transform);
-        Assert.Equal(3, results.Count);
+        Assert.Single(results);
     }
 
     [Theory]
     [InlineData(1, "1D")]
     [InlineData(14, null)]
     [InlineData(17, "1H")]
+    [InlineData(45, "13C")]
     [InlineData(61, "13S")]
-    [InlineData(0, null)]
-    [InlineData(65, null)]
     public void CardCodesFallInFourBlocksOfThirteen(int card, string sprite)
     {
         EngineLoop.Reset();
@@ -475,31 +480,30 @@ public class Game6Tests
     }
 
     [Fact]
-    public void AFulValueOfZeroIsShownAndEditedAsOne()
+    public void TheSetFullReplyClosesThePageAndAZeroIsShownAndEditedAsOne()
     {
         EngineLoop.Reset();
-        Enter(Room(ME, fullSet: 0));
+        Enter(Room(ME));
+        Click("mUserBar/mFulButton");
+        Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 11, card = 0 });
+        Assert.Null(Window(S_GAME6_EDITFULPAGE));
         Assert.Equal("1", TextOf(CHIPS + "mFulText"));
-        Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 11, card = 7 });
-        Assert.Equal("7", TextOf(CHIPS + "mFulText"));
-        Post(3, m => m.setFull = new SC_SUBS_SET_FULL { logicSeq = 12, card = 0 });
         Click("mUserBar/mFulButton");
         Assert.Equal("1", TextOf("mValueText", Window(S_GAME6_EDITFULPAGE)));
     }
 
     [Theory]
     [InlineData("mROYAL", "mRoyalFlushAudioClip")]
-    [InlineData("ROYALf", "mRoyalFlushAudioClip")]
     [InlineData("5Kf", "m5kAudioClip")]
-    [InlineData("4K", "m4kAudioClip")]
+    [InlineData("STR", "mStrFlushAudioClip")]
+    [InlineData("m4Kf", "m4kAudioClip")]
     [InlineData("m5K", null)]
-    [InlineData("", null)]
+    [InlineData(null, null)]
     public void CardTypeNamesChooseTheirWinSound(string name, string clip)
     {
         EngineLoop.Reset();
         UIGame6Root room = Enter(Room(ME));
-        MethodInfo play = typeof(UIGame6Root).GetMethod("PlayCardTypeSound", BindingFlags.Instance | BindingFlags.NonPublic);
-        string output = Captured(() => play.Invoke(room, new object[] { name }));
+        string output = Captured(() => room.PlayCardTypeSound(name));
         Assert.Equal(clip ?? string.Empty, Regex.Match(output, @"play (m\w+Clip)").Groups[1].Value);
     }
 

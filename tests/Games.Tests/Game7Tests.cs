@@ -119,6 +119,7 @@ public class Game7Tests
         try
         {
             UIGame7DataBase panel = Panel();
+            LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnterInfo(new ClientProto.SC_CMD_ROOM_ENTER_body { gameid = "7" });
             NetworkHandler.Connect("ws://127.0.0.1:" + PORT + "/");
             Stopwatch watch = Stopwatch.StartNew();
             while (server.ClientCount == 0 && watch.ElapsedMilliseconds < 5000)
@@ -178,7 +179,7 @@ public class Game7Tests
     }
 
     [Fact]
-    public void TheGame17BannerHandsTheLuckyIdToTheRootAndShowsTheRest()
+    public void TheBannerHandsTheGame17LuckyIdAndTheGame6SecondPartToTheirRootsAndShowsTheRest()
     {
         EngineLoop.Reset();
         sRoot = Game17Scene.Build().transform;
@@ -187,5 +188,14 @@ public class Game7Tests
 
         Assert.Equal("Red packet", Banner());
         Assert.Equal("L-42", typeof(UIGame17Root).GetField("mLuckyID", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIGame17Root.Instance));
+
+        EngineLoop.Reset();
+        sRoot = Game6Scene.Build().transform;
+        Broadcast("6Jackpot won^Ann won the royal flush");
+        Frames(10);
+
+        Assert.Equal("Jackpot won", Banner());
+        Transform tips = EngineLoop.SceneRoots.Single(g => g.name == "UIGame6TipsPage").transform;
+        Assert.Equal("Ann won the royal flush", tips.Find("mContentImage/mContentText").GetComponent<Text>().text);
     }
 }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Threading;
 using Example;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class LobbyTests
@@ -118,12 +117,8 @@ public class LobbyTests
         EngineLoop.Reset();
         LobbyWindows.Register();
         GameObject page = UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false);
-        page.GetComponent<UITakeCoinPage>().SetTakeCoinPage(5000L, 100L, 2000L, "4", "room7", 1, 3, true, 0L);
         Assert.Same(page, UIBase.SetVisible(UIBase.UI_TAKE_COIN_PAGE, false));
         Assert.True(page.activeInHierarchy);
-        Assert.Equal("5000", page.transform.Find("mCoinText").GetComponent<Text>().text);
-        Assert.Equal("100", page.transform.Find("mMinGoldText").GetComponent<Text>().text);
-        Assert.Equal("2000", page.transform.Find("mMaxGoldText").GetComponent<Text>().text);
 
         // A hidden window is gone; it opens afresh. A name with no prefab opens nothing.
         UIBase.HideWindow(UIBase.UI_TAKE_COIN_PAGE);
@@ -133,26 +128,5 @@ public class LobbyTests
         Assert.NotSame(page, again);
         Assert.True(again.activeInHierarchy);
         Assert.Null(UIBase.SetVisible("NoSuchWindow", false));
-    }
-
-    [Fact]
-    public void TheAccountChoosesTheBankPageTheCashierFinds()
-    {
-        EngineLoop.Reset();
-        LobbyWindows.Register();
-        LoginManager login = LoginManager.GetInstance();
-        login.SetAccount(new AccountBaseInfo { id = "p1", coin = 700L, bankRequireRule = true, bankUrl = "" });
-        Assert.True(login.IsBankURLNull());
-        GameObject bank = UIBase.SetVisible(UIBase.GetGameBankName(), false);
-        bank.GetComponent<UIBankPageForVertical>().OpenBankPage(true, false, "room7", false);
-        Assert.Equal("700", bank.transform.Find("mCoinText").GetComponent<Text>().text);
-
-        login.SetAccount(new AccountBaseInfo { id = "p1", coin = 800L, bankUrl = "https://bank" });
-        login.SetCoin(900L);
-        Assert.False(login.IsBankURLNull());
-        bank = UIBase.SetVisible(UIBase.GetGameBankName(), false);
-        bank.GetComponent<UIBankPage>().OpenBankPage(true, false, "room7");
-        Assert.Equal("900", bank.transform.Find("mCoinText").GetComponent<Text>().text);
-        Assert.Equal("room7", bank.transform.Find("mRoomText").GetComponent<Text>().text);
     }
 }

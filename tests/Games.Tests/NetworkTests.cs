@@ -31,8 +31,10 @@ public class NetworkTests : IDisposable
         mServer.Start(PORT);
     }
 
+    // The scene goes first, so that its GameStart closes the client before the server stops.
     public void Dispose()
     {
+        EngineLoop.Reset();
         Resources.Folders.Remove(mSettings);
         Directory.Delete(mSettings, true);
         mServer.Stop();
