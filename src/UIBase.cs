@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 // The window manager: each window is the prefab "Prefabs/UI/<name>", instantiated when it opens and kept by name until it is hidden.
@@ -12,23 +11,15 @@ public static class UIBase
     public const string UI_BANK_PAGE_VERTICAL = "UIBankPageForVertical";
     public const string UI_BANK_GARTARO_PAGE = "UIBankGartaroPage";
 
-    static readonly Dictionary<string, GameObject> mWindows = new Dictionary<string, GameObject>();
-
     public static GameObject SetVisible(string name, bool flag)
     {
-        GameObject window;
-        if (!mWindows.TryGetValue(name, out window) || window == null)
+        GameObject window = PrefabLoaderFactory.GetObjWithCached("Prefabs/UI/" + name, false);
+        if (window == null)
         {
-            GameObject prefab = Resources.Load<GameObject>("Prefabs/UI/" + name);
-            if (prefab == null)
-            {
-                Debug.LogError("no window " + name);
-                return null;
-            }
-            window = Object.Instantiate(prefab);
-            window.name = name;
-            mWindows[name] = window;
+            Debug.LogError("no window " + name);
+            return null;
         }
+        window.name = name;
         window.SetActive(true);
         return window;
     }
@@ -36,12 +27,7 @@ public static class UIBase
     // A hidden window is dropped: the next SetVisible opens it afresh.
     public static void HideWindow(string name)
     {
-        GameObject window;
-        if (mWindows.TryGetValue(name, out window))
-        {
-            mWindows.Remove(name);
-            Object.Destroy(window);
-        }
+        PrefabLoaderFactory.DestroyObjWithCached("Prefabs/UI/" + name);
     }
 
     // The bank page that asks for the rules is the vertical one.

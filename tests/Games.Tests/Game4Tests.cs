@@ -89,22 +89,12 @@ public class Game4Tests
         EngineLoop.Reset();
         Transform root = Table(150);
         UIGame4Player seat = Seat(root, 2, Watch, null);
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            root.Find("seat2/mSitdownRootObj/mSitdownButton").GetComponent<Button>().onClick.Invoke();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string output = ConsoleOutput.Of(() => root.Find("seat2/mSitdownRootObj/mSitdownButton").GetComponent<Button>().onClick.Invoke());
 
         Assert.False(Shown(seat, "mSitdownRootObj/jiantou"));
         Assert.True(Shown(root, "mTipRootObj"));
         Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH), TextOf(root, "mTipRootObj/mTipText"));
-        Assert.DoesNotContain("[audio]", output.ToString());
+        Assert.DoesNotContain("[audio]", output);
         Assert.DoesNotContain(EngineLoop.SceneRoots, g => g.name == UIBase.UI_TAKE_COIN_PAGE);
         EngineLoop.Run(3f);
         Assert.False(Shown(root, "mTipRootObj"));
@@ -116,20 +106,10 @@ public class Game4Tests
         EngineLoop.Reset();
         Transform root = Table(3000);
         Seat(root, 2, Watch, null);
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            root.Find("seat2/mSitdownRootObj/mSitdownButton").GetComponent<Button>().onClick.Invoke();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string output = ConsoleOutput.Of(() => root.Find("seat2/mSitdownRootObj/mSitdownButton").GetComponent<Button>().onClick.Invoke());
 
         GameObject page = EngineLoop.SceneRoots.Single(g => g.name == UIBase.UI_TAKE_COIN_PAGE);
-        Assert.Contains("[audio] play", output.ToString());
+        Assert.Contains("[audio] play", output);
         Assert.Equal("3000", TextOf(page.transform, "mCoinText"));
         Assert.Equal("1000", TextOf(page.transform, "mMinGoldText"));
         Assert.Equal("5000", TextOf(page.transform, "mMaxGoldText"));

@@ -107,16 +107,6 @@ public class Game6Tests
         return window == null ? null : window.transform;
     }
 
-    private static string Captured(Action action)
-    {
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        action();
-        Console.SetOut(console);
-        return output.ToString();
-    }
-
     // The server stand-in on a test port with the client connected to it; it keeps what arrives.
     private sealed class Server : IDisposable
     {
@@ -218,7 +208,7 @@ public class Game6Tests
         Assert.True(Shown("mUserBar/mSaveButton"));
 
         // The counted result turns the last three over again and counts the win into the credit.
-        string output = Captured(() =>
+        string output = ConsoleOutput.Of(() =>
         {
             Post(8, m => m.compCardsNormal = Result(15, 7, 200));
             Assert.True(Shown("mStopWinButoon"));
@@ -503,7 +493,7 @@ public class Game6Tests
     {
         EngineLoop.Reset();
         UIGame6Root room = Enter(Room(ME));
-        string output = Captured(() => room.PlayCardTypeSound(name));
+        string output = ConsoleOutput.Of(() => room.PlayCardTypeSound(name));
         Assert.Equal(clip ?? string.Empty, Regex.Match(output, @"play (m\w+Clip)").Groups[1].Value);
     }
 
@@ -514,7 +504,7 @@ public class Game6Tests
     {
         EngineLoop.Reset();
         Enter(Room(ME));
-        string output = Captured(() => Post(8, m => m.compCardsNormal = Result(11, 1, win)));
+        string output = ConsoleOutput.Of(() => Post(8, m => m.compCardsNormal = Result(11, 1, win)));
         Assert.Contains("[audio] play " + voice + Environment.NewLine, output);
     }
 }

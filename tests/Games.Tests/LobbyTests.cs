@@ -10,18 +10,7 @@ public class LobbyTests
 {
     private static string Frame()
     {
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            EngineLoop.RunFrame();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return output.ToString();
+        return ConsoleOutput.Of(() => EngineLoop.RunFrame());
     }
 
     [Fact]
@@ -102,12 +91,8 @@ public class LobbyTests
         effect.Stop();
         Frame();
         Assert.True(sound.CheckBG());
-        TextWriter console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        sound.PlayShot(loc.GetVoiceByKey(VoiceKey.SevenPoker_GAME_WIN));
-        Console.SetOut(console);
-        Assert.Equal("[audio] play sevenpoker_game_win", output.ToString().Trim());
+        string output = ConsoleOutput.Of(() => sound.PlayShot(loc.GetVoiceByKey(VoiceKey.SevenPoker_GAME_WIN)));
+        Assert.Equal("[audio] play sevenpoker_game_win", output.Trim());
         Assert.True(sound.CheckBG());
     }
 

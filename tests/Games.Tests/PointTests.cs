@@ -90,12 +90,7 @@ public class PointTests
         Assert.Equal(-1, RootForPointGame.php().mCurSitNum);
 
         LoginManager.GetInstance().mAccountBaseInfo.coin = 500;
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        sit.onClick.Invoke();
-        Console.SetOut(console);
-        Assert.Contains("[audio] play domino_click", output.ToString());
+        Assert.Contains("[audio] play domino_click", ConsoleOutput.Of(() => sit.onClick.Invoke()));
         Transform page = EngineLoop.SceneRoots.Single(g => g.name == UIBase.UI_TAKE_COIN_PAGE).transform;
         Assert.Equal("500/200/2000", Text(page, "mCoinText") + "/" + Text(page, "mMinGoldText") + "/" + Text(page, "mMaxGoldText"));
         Assert.Equal(3, RootForPointGame.php().mCurSitNum);
