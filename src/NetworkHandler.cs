@@ -90,8 +90,13 @@ public static class NetworkHandler
                 break;
             case _MsgCode.CMD_ROOM_ENTER:
                 SC_CMD_ROOM_ENTER_body room = JsonUtility.FromJson<SC_CMD_ROOM_ENTER_body>(body.GetRawText());
+                // The reply that enters the room starts it through GameStart; only later replies reach it as events.
+                bool entered = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo() != null;
                 LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnterInfo(room);
-                LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(room.isReconnect ? EVENT_RECONNECT : EVENT_REFRESH_ROOM, room);
+                if (entered)
+                {
+                    LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(room.isReconnect ? EVENT_RECONNECT : EVENT_REFRESH_ROOM, room);
+                }
                 break;
             case _MsgCode.CMD_GAME_MESSAGE:
                 LMMonoSingleton<GlobalEventNotify>.GetInstance().PostEvent(EVENT_GAME_MESSAGE, JsonUtility.FromJson<Poker7GameMessage>(body.GetRawText()));

@@ -2,8 +2,10 @@ namespace RENNOLIA.PokerBase
 {
     public static class UEnumDefine
     {
+        // None is a seat that InitPlayerMode has not set yet.
         public enum PlayerMode
         {
+            enPlayerMode_None,
             enPlayerMode_Game,
             enPlayerMode_Watch,
         }

@@ -136,6 +136,13 @@ namespace Game42
             {
                 m_MoneyBg.gameObject.SetActive(false);
                 m_JettonChange.gameObject.SetActive(false);
+                m_MySeat.SetActive(false);
+                m_Banker.gameObject.SetActive(false);
+                m_Timer.SetActive(false);
+                m_Lack.SetActive(false);
+                m_StandFlag.SetActive(false);
+                m_LobbyFlag.SetActive(false);
+                m_Ready.SetActive(false);
             }
         }
 

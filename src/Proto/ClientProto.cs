@@ -8,6 +8,7 @@ namespace ClientProto
         CMD_ROOM_ENTER = 2,
         CMD_GAME_MESSAGE = 3,
         CMD_BROADCAST = 4,
+        CMD_SIT_DOWN = 5,
     }
 
     [Serializable]
@@ -29,6 +30,18 @@ namespace ClientProto
     public class CS_CMD_ROOM_BACKLOBBY
     {
         public int cmd;
+    }
+
+    [Serializable]
+    public class CS_CMD_SIT_DOWN
+    {
+        public int cmd;
+        public string gameid;
+        public string roomid;
+        public int chair;
+        public int count;
+        public bool sitDown;
+        public long takeCoin;
     }
 
     [Serializable]

@@ -92,6 +92,9 @@ public class Game42Tests
         Assert.Equal(-1, seat.headIcon);
         Assert.True(Active(seat, "m_UIScpV/m_NoSeatBtn"));
         Assert.False(Active(seat, "m_UIScpV/m_HeadBtn"));
+        // An emptied seat shows none of the player's marks.
+        Assert.DoesNotContain(new[] { "m_MySeat", "m_Banker", "m_Timer", "m_Lack", "m_StandFlag", "m_LobbyFlag", "m_Ready" },
+            mark => Active(seat, "m_UIScpH/" + mark) || Active(seat, "m_UIScpV/" + mark));
 
         seat.SitDown(chair = Chair(2, true), Member("1"), false);
         seat.SetupTableSearchStart();

@@ -74,6 +74,12 @@ public class Game4Tests
         Assert.True(Shown(watch, WATCH) && !Shown(watch, GAME));
         Assert.Equal("p1", watch.GetPlayerID());
 
+        // A seat whose mode was never set forwards to neither view.
+        UIGame4Player fresh = root.Find("seat2").GetComponent<UIGame4Player>();
+        fresh.SetPlayerData(Ann(), 2, "r1");
+        Assert.NotEqual("Ann", TextOf(fresh, GAME + "/mNameText"));
+        Assert.NotEqual("Ann", TextOf(fresh, WATCH + "/mNameText"));
+
         game.SetPlayerData(null, 0, "r1");
         watch.SetPlayerData(null, 1, "r1");
 
@@ -101,19 +107,33 @@ public class Game4Tests
     }
 
     [Fact]
-    public void SitDownWithEnoughCoinOpensTakeCoinPage()
+    public void SitDownWithEnoughCoinTakesTheChosenAmountToTheSeat()
     {
         EngineLoop.Reset();
         Transform root = Table(3000);
         Seat(root, 2, Watch, null);
-        string output = ConsoleOutput.Of(() => root.Find("seat2/mSitdownRootObj/mSitdownButton").GetComponent<Button>().onClick.Invoke());
+        using (var server = new Game6Tests.Server())
+        {
+            string output = ConsoleOutput.Of(() => root.Find("seat2/mSitdownRootObj/mSitdownButton").GetComponent<Button>().onClick.Invoke());
+            EngineLoop.RunFrame();
 
-        GameObject page = EngineLoop.SceneRoots.Single(g => g.name == UIBase.UI_TAKE_COIN_PAGE);
-        Assert.Contains("[audio] play", output);
-        Assert.Equal("3000", TextOf(page.transform, "mCoinText"));
-        Assert.Equal("1000", TextOf(page.transform, "mMinGoldText"));
-        Assert.Equal("5000", TextOf(page.transform, "mMaxGoldText"));
-        Assert.False(Shown(root, "mTipRootObj"));
+            GameObject page = EngineLoop.SceneRoots.Single(g => g.name == UIBase.UI_TAKE_COIN_PAGE);
+            Assert.Contains("[audio] play", output);
+            Assert.Equal("3000", TextOf(page.transform, "mCoinText"));
+            Assert.Equal("1000", TextOf(page.transform, "mMinGoldText"));
+            Assert.Equal("5000", TextOf(page.transform, "mMaxGoldText"));
+            Assert.Equal("1000", TextOf(page.transform, "mTakeCoinText"));
+            Assert.False(Shown(root, "mTipRootObj"));
+
+            page.transform.Find("mTakeCoinSlider").GetComponent<Slider>().value = 2500;
+            EngineLoop.RunFrame();
+            Assert.Equal("2500", TextOf(page.transform, "mTakeCoinText"));
+            page.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrame();
+
+            Assert.Equal("{\"cmd\":5,\"gameid\":\"texas\",\"roomid\":\"r1\",\"chair\":2,\"count\":1,\"sitDown\":true,\"takeCoin\":2500}", server.Next().GetRawText());
+            Assert.DoesNotContain(EngineLoop.SceneRoots, g => g.name == UIBase.UI_TAKE_COIN_PAGE);
+        }
     }
 
     [Fact]

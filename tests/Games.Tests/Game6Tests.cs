@@ -108,7 +108,7 @@ public class Game6Tests
     }
 
     // The server stand-in on a test port with the client connected to it; it keeps what arrives.
-    private sealed class Server : IDisposable
+    internal sealed class Server : IDisposable
     {
         private readonly GameServer mServer = new GameServer();
         private readonly BlockingCollection<string> mFrames = new BlockingCollection<string>();

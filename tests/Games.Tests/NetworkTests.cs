@@ -99,6 +99,9 @@ public class NetworkTests : IDisposable
         Type(RoomEnter(false, 10));
         RunUntil(() => UIGame6Root.GetInstance().GetLogicSeq() == 10);
         Assert.Equal("CStateGame", StateManager.GetCurStateName());
+        // The entering reply starts the room once, so its scale notice stays up.
+        EngineLoop.Run(0.5f);
+        Assert.Contains(EngineLoop.SceneRoots, r => r.name == Game6.UIGame6Config.S_GAME6_TIPSPAGE && r.activeSelf);
         Assert.Equal(777, LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin);
 
         Assert.True(UIGame6Root.GetInstance().BetChip(5));
@@ -123,6 +126,8 @@ public class NetworkTests : IDisposable
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventHandler(6, (type, param) => events.Add(type));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventHandler(14, (type, param) => events.Add(type));
 
+        // The reply that enters the room raises no event; the later ones do.
+        Type(RoomEnter(false, 9));
         Type(RoomEnter(false, 10));
         Type("{\"cmd\":4,\"body\":\"6first\"}");
         Type(RoomEnter(true, 11));

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 using ClientProto;
 using DominoProto;
 using Example;
@@ -94,6 +95,25 @@ public class PointTests
         Transform page = EngineLoop.SceneRoots.Single(g => g.name == UIBase.UI_TAKE_COIN_PAGE).transform;
         Assert.Equal("500/200/2000", Text(page, "mCoinText") + "/" + Text(page, "mMinGoldText") + "/" + Text(page, "mMaxGoldText"));
         Assert.Equal(3, RootForPointGame.php().mCurSitNum);
+
+        // The amount goes up to the coin below the room's maximum; closing sends nothing.
+        using (var server = new Game6Tests.Server())
+        {
+            page.Find("mCloseButton").GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrame();
+            Assert.DoesNotContain(EngineLoop.SceneRoots, g => g.name == UIBase.UI_TAKE_COIN_PAGE);
+            sit.onClick.Invoke();
+            page = EngineLoop.SceneRoots.Single(g => g.name == UIBase.UI_TAKE_COIN_PAGE).transform;
+            page.Find("mTakeCoinSlider").GetComponent<Slider>().value = 9000;
+            page.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+            EngineLoop.RunFrame();
+
+            JsonElement frame = server.Next();
+            Assert.Equal(3, frame.GetProperty("chair").GetInt32());
+            Assert.Equal("r1", frame.GetProperty("roomid").GetString());
+            Assert.Equal(500, frame.GetProperty("takeCoin").GetInt64());
+            Assert.DoesNotContain(EngineLoop.SceneRoots, g => g.name == UIBase.UI_TAKE_COIN_PAGE);
+        }
     }
 
     [Fact]

@@ -3,6 +3,17 @@ namespace UnityEngine.UI
 {
     public class Slider : MonoBehaviour
     {
-        public float value { get; set; }
+        private float mValue;
+
+        public float minValue { get; set; }
+
+        public float maxValue { get; set; } = 1f;
+
+        // A value is kept within minValue..maxValue.
+        public float value
+        {
+            get { return mValue; }
+            set { mValue = value < minValue ? minValue : value > maxValue ? maxValue : value; }
+        }
     }
 }
