@@ -1,16 +1,4 @@
-using UnityEngine;
-using UnityEngine.UI;
-
-public class UIBankGartaroPage : MonoBehaviour
+// The live app's bank page: the room and the coin, as the bank page shows them.
+public class UIBankGartaroPage : UIBankPage
 {
-    [SerializeField]
-    Text mRoomText;
-    [SerializeField]
-    Text mCoinText;
-
-    public void OpenBankPage(bool inGame, bool fromLobby, string roomId)
-    {
-        mRoomText.text = roomId;
-        mCoinText.text = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin.ToString();
-    }
 }

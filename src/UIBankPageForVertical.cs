@@ -1,16 +1,8 @@
-using UnityEngine;
-using UnityEngine.UI;
-
-public class UIBankPageForVertical : MonoBehaviour
+// The bank page that asks for the rules: the room and the coin, as the bank page shows them.
+public class UIBankPageForVertical : UIBankPage
 {
-    [SerializeField]
-    Text mRoomText;
-    [SerializeField]
-    Text mCoinText;
-
     public void OpenBankPage(bool inGame, bool fromLobby, string roomId, bool vertical)
     {
-        mRoomText.text = roomId;
-        mCoinText.text = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin.ToString();
+        OpenBankPage(inGame, fromLobby, roomId);
     }
 }
