@@ -209,13 +209,13 @@ public class UIBroadcastForVertical : MonoBehaviour
         if (LMMonoSingleton<LobbyManager>.GetInstance().BroadcastMsgQueue.Count > 0 && !bPlaying)
         {
             string text = LMMonoSingleton<LobbyManager>.GetInstance().BroadcastMsgQueue.Dequeue();
-            if (string.IsNullOrEmpty(text))
+            if (string.IsNullOrEmpty(text) || text.Length < mCurGameId.Length)
             {
                 return false;
             }
 
-            // Throws if the message is shorter than the game id. The id prefix is stripped by
-            // length, so "7" strips one character and a scene-name id strips that many.
+            // The id prefix is stripped by length, so "7" strips one character and a scene-name
+            // id strips that many.
             string textgameId = text.Substring(0, mCurGameId.Length);
 
             // A message whose first character is '0' passes whatever its prefix is, so it shows in

@@ -258,7 +258,7 @@ public class UIGame6Root : MonoBehaviour
     void Awake()
     {
         _instance = this;
-        if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
+        if (Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
         {
             Screen.orientation = ScreenOrientation.LandscapeLeft;
         }
@@ -516,9 +516,7 @@ public class UIGame6Root : MonoBehaviour
         this.mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetGame6Text(Game6TextKey.KEY_GAME6_INFO_ROOM) + " " + RoomId;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = Game6.UIGame6Config.GetPeriodeStr(GameUniqueId);
-        // This assumes CurPlayerInfo.playerid is non-null; InitGameData guards against null but
-        // this method does not.
-        if (CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+        if (CurPlayerInfo.playerid != null && CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
         {
             mCurGameState = UIGame6Root.GameState.Player;
             mViewModeText.gameObject.SetActive(false);
@@ -1630,8 +1628,7 @@ public class UIGame6Root : MonoBehaviour
         IsCountWin = false;
         mTishiText.gameObject.SetActive(false);
         CurCard = a.cardList;
-        // As in ResetGameView, a null playerid is not handled here.
-        if (CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+        if (CurPlayerInfo.playerid != null && CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
         {
             mCurGameState = GameState.Player;
         }
@@ -1707,9 +1704,9 @@ public class UIGame6Root : MonoBehaviour
 
         if (sData.nowPlayer.jpWin > 0)
         {
-            // The jackpot index uses the same 10-minus-cardType mapping as WaitShow, but without
-            // the 0-to-1 adjustment, so a cardType of 0 gives 10 here.
-            mGameChips.SetJappyValue(10 - sData.cardType);
+            // The jackpot index uses the same mapping as WaitShow: 10 minus the card type, with 0
+            // treated as 1.
+            mGameChips.SetJappyValue(10 - (sData.cardType == 0 ? 1 : sData.cardType));
         }
         if (sData.nowPlayer.shadowWin > 0)
         {
@@ -1836,7 +1833,7 @@ public class UIGame6Root : MonoBehaviour
                 {
                     if (LMMonoSingleton<Game6.UIGame6PositionChange>.GetInstance().CurPositionType == Game6.UIGame6PositionChange.enPositionType.HorizontalScreen)
                     {
-                        if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
+                        if (Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
                         {
                             Screen.orientation = ScreenOrientation.LandscapeLeft;
                         }

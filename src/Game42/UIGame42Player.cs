@@ -314,9 +314,9 @@ namespace Game42
         {
             if (_countdownTw != null)
             {
-                // Plain Kill() here skips OnComplete, unlike CurrentCountDown, so the loop sound
-                // that the countdown's completion would have stopped is not stopped on this path.
-                _countdownTw.Kill();
+                // Kill(true) completes the countdown, as CurrentCountDown does, so its OnComplete
+                // stops the looping warning sound.
+                _countdownTw.Kill(true);
 
                 _countdownTw = null;
             }
@@ -333,10 +333,10 @@ namespace Game42
 
                 m_CardScpH.StopFlashingAnimation();
                 // After any interruption the visible card count is forced back to 7, and the badge
-                // is then set from the current display list.
+                // is then set from the seat's card count.
                 m_CardScpH.SetShownCardCount(7);
 
-                m_CardScpH.UpdateCardCount(_cardDisplayLst.Count);
+                m_CardScpH.UpdateCardCount(_data.cardCount);
             }
             if (m_CardScpV != null)
             {
@@ -347,7 +347,7 @@ namespace Game42
                 m_CardScpV.StopFlashingAnimation();
                 m_CardScpV.SetShownCardCount(7);
 
-                m_CardScpV.UpdateCardCount(_cardDisplayLst.Count);
+                m_CardScpV.UpdateCardCount(_data.cardCount);
             }
 
             if (m_UIScpH != null)
@@ -709,16 +709,14 @@ namespace Game42
             _data.playerid = param.playerid;
             _data.playerNickName = param.nickName;
 
-            // Initialize runs before the jetton fields are set, so the money shown comes from the
-            // earlier totalJetton, and the new values are only picked up on the next refresh.
+            _data.totalJetton = param.finalJetton;
+            _data.allPacketJetton = param.allPacketJetton;
+
             Initialize();
 
             // Passing false with -1 counts clears the lack-of-funds display. This only applies to
             // the local seat.
             AnsyPlayerLackOfFundState(false, -1, -1);
-
-            _data.totalJetton = param.finalJetton;
-            _data.allPacketJetton = param.allPacketJetton;
         }
 
         public void WillLobby(Boolean value)

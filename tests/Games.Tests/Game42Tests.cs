@@ -97,6 +97,8 @@ public class Game42Tests
             mark => Active(seat, "m_UIScpH/" + mark) || Active(seat, "m_UIScpV/" + mark));
 
         seat.SitDown(chair = Chair(2, true), Member("1"), false);
+        seat.ResetPlayerAfterCP(new CmpPlayer { CharId = 2, playerid = "p2", nickName = "Back", finalJetton = 2500, allPacketJetton = 900 });
+        Assert.Equal("2500", Text(seat, "m_UIScpH/m_Money"));
         seat.SetupTableSearchStart();
         Assert.Equal(string.Empty, chair.playerid);
         Assert.True(Active(seat, "m_UIScpH/m_NoSeatBtn"));
@@ -145,7 +147,7 @@ public class Game42Tests
         EngineLoop.Reset();
         Build();
         UIGame42Player seat = Seat(1);
-        seat.SitDown(Chair(1, true), Member("0"), false);
+        seat.SitDown(Chair(1, true, new int[5]), Member("0"), false);
         Image fill = Part(seat, "m_UIScpH/m_Timer/m_TimerFill").GetComponent<Image>();
 
         seat.CurrentCountDown(5, 10);
@@ -163,11 +165,12 @@ public class Game42Tests
 
         seat.CurrentCountDown(5, 5);
         EngineLoop.Run(2.5f);
+        Assert.True(Loop().isPlaying);
         seat.StopCountdown();
         EngineLoop.Run(1f);
-        Assert.Equal("3", Text(seat, "m_UIScpH/m_Timer/m_TimerText"));
-        Assert.True(Loop().isPlaying);
-        Assert.Equal("0", Text(seat, "m_CardScpH/m_CountText"));
+        Assert.Equal("0", Text(seat, "m_UIScpH/m_Timer/m_TimerText"));
+        Assert.False(Loop().isPlaying);
+        Assert.Equal("5", Text(seat, "m_CardScpH/m_CountText"));
     }
 
     [Fact]

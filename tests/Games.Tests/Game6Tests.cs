@@ -168,6 +168,11 @@ public class Game6Tests
         Assert.False(Shown(CARDS + "mCardImages_4"));
         // The seat's own FUL card; an empty seat shows the room's.
         Assert.Equal(playerId == null ? "4" : "3", TextOf(CHIPS + "mFulText"));
+
+        // A round that has not started resets the view; only this account's seat plays.
+        Post(9, m => m.gameStart = new SC_SUBS_GAME_START { logicSeq = 11, gameStatus = enGameState.enGameState_notStart, murniWinGet = PRIZES, nowPlayer = Room(playerId).gameStatus.nowPlayer });
+        Assert.Equal(player ? expected : UIGame6Root.GameState.Watcher, room.mCurGameState);
+        Assert.Equal(!player, Shown("mViewModeText"));
     }
 
     [Fact]
