@@ -67,8 +67,8 @@ namespace Game7
 					item.GetComponentsInChildren<Text>()[0].text = data.game;
 					item.GetComponentsInChildren<Text>()[1].text = data.periode;
 					item.GetComponentsInChildren<Text>()[2].text = data.type;
-					item.GetComponentsInChildren<Text>()[3].text = mv.bdq(data.amount);
-					item.GetComponentsInChildren<Text>()[4].text = mv.bdq(data.balance);
+					item.GetComponentsInChildren<Text>()[3].text = MoneyHelper.FormatMoney(data.amount);
+					item.GetComponentsInChildren<Text>()[4].text = MoneyHelper.FormatMoney(data.balance);
 					UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
 					UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
 					// The item name holds roomId; the click handler parses it back as the detail

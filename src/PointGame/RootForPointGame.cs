@@ -32,7 +32,7 @@ namespace PointGame
 
         private const float TIPS_SHOW_TIME = 2f;
 
-        public static RootForPointGame php()
+        public static RootForPointGame GetInstance()
         {
             return mInstance;
         }
@@ -65,7 +65,7 @@ namespace PointGame
         /// <summary>
         /// Shows a tip on the table for a while.
         /// </summary>
-        public void YGBackTips(string tips)
+        public void ShowTip(string tips)
         {
             mTipsText.text = tips;
             mTipsText.gameObject.SetActive(true);

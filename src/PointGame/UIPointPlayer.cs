@@ -664,7 +664,7 @@ namespace PointGame
         /// toSelfPosition 取值为-1的时候均传递以自己为中心的数值
         public void ShowPlayerNext(int toSelfPosition = -1, int roomcount = -1)
         {
-            mCurRoomCount = roomcount == -1 ? RootForPointGame.php().GetCurRoomCount() : roomcount;
+            mCurRoomCount = roomcount == -1 ? RootForPointGame.GetInstance().GetCurRoomCount() : roomcount;
             mCurPosition = toSelfPosition;
             switch (mCurRoomCount)
             {
@@ -675,7 +675,7 @@ namespace PointGame
                         this.gameObject.SetActive(false);
                     }
                     else {
-                        this.transform.position = toSelfPosition == -1 ? playerFivePosition.position : RootForPointGame.php().GetFivePlayerSeat(toSelfPosition).transform.position;
+                        this.transform.position = toSelfPosition == -1 ? playerFivePosition.position : RootForPointGame.GetInstance().GetFivePlayerSeat(toSelfPosition).transform.position;
                     }
                     break;
                 case 7:
@@ -685,7 +685,7 @@ namespace PointGame
                     }
                     else
                     {
-                        this.transform.position =   toSelfPosition == -1 ? playerSevenPosition.position : RootForPointGame.php().GetSevenPlayerSeat(toSelfPosition).transform.position;
+                        this.transform.position =   toSelfPosition == -1 ? playerSevenPosition.position : RootForPointGame.GetInstance().GetSevenPlayerSeat(toSelfPosition).transform.position;
                     }
                     break;
                 default:
@@ -1150,7 +1150,7 @@ namespace PointGame
 
             if (LoginManager.GetInstance().mAccountBaseInfo.coin < fixInfo.minGold)
             {
-                RootForPointGame.php().YGBackTips(LocManager.GetInstance().GetText(TextForKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForPointGame.GetInstance().ShowTip(LocManager.GetInstance().GetText(TextForKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
 
@@ -1169,9 +1169,9 @@ namespace PointGame
             // The sit number is taken from the seat object's name. For "PlayerInfo_0 (3)", the
             // second space-separated part is "(3)", which gives 3. A name without a space throws
             // an exception here.
-            if (int.TryParse(this.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.php().mCurSitNum))
+            if (int.TryParse(this.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.GetInstance().mCurSitNum))
             {
-                print("cur Click is " + RootForPointGame.php().mCurSitNum);
+                print("cur Click is " + RootForPointGame.GetInstance().mCurSitNum);
             }
         }
         #endregion
@@ -1237,7 +1237,7 @@ namespace PointGame
                 this.mSitdownRootObj.gameObject.SetActive(true);
 
                 // The coin threshold here is twice the current ante.
-                if (LoginManager.GetInstance().mAccountBaseInfo.coin < RootForPointGame.php().GetCurAntes() * 2)
+                if (LoginManager.GetInstance().mAccountBaseInfo.coin < RootForPointGame.GetInstance().GetCurAntes() * 2)
                 {
                     mSitdownButton.enabled = true;
                 }

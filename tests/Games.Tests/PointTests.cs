@@ -88,13 +88,13 @@ public class PointTests
         sit.onClick.Invoke();
         Assert.Equal("You do not have enough coins to sit down at this table.", Text(root, "mTipsText"));
         Assert.DoesNotContain(EngineLoop.SceneRoots, g => g.name == UIBase.UI_TAKE_COIN_PAGE);
-        Assert.Equal(-1, RootForPointGame.php().mCurSitNum);
+        Assert.Equal(-1, RootForPointGame.GetInstance().mCurSitNum);
 
         LoginManager.GetInstance().mAccountBaseInfo.coin = 500;
         Assert.Contains("[audio] play domino_click", ConsoleOutput.Of(() => sit.onClick.Invoke()));
         Transform page = EngineLoop.SceneRoots.Single(g => g.name == UIBase.UI_TAKE_COIN_PAGE).transform;
         Assert.Equal("500/200/2000", Text(page, "mCoinText") + "/" + Text(page, "mMinGoldText") + "/" + Text(page, "mMaxGoldText"));
-        Assert.Equal(3, RootForPointGame.php().mCurSitNum);
+        Assert.Equal(3, RootForPointGame.GetInstance().mCurSitNum);
 
         // The amount goes up to the coin below the room's maximum; closing sends nothing.
         using (var server = new Game6Tests.Server())

@@ -1,8 +1,8 @@
 using System.Globalization;
 
-public static class mv
+public static class MoneyHelper
 {
-    public static string bdq(long money)
+    public static string FormatMoney(long money)
     {
         return money.ToString("#,0", CultureInfo.InvariantCulture);
     }
