@@ -756,7 +756,7 @@ public class UIGame4Player : MonoBehaviour
         UIGame4SendCardAnimation sendCardAnimation = GetPlayerSendCardAnimation();
         if (sendCardAnimation != null)
         {
-            sendCardAnimation.LeisurelySpray();
+            sendCardAnimation.Play();
         }
     }
 

@@ -27,7 +27,7 @@ namespace RENNOLIA.PokerBase
             }
         }
 
-        public void LeisurelySpray()
+        public void Play()
         {
             if (mSequence != null)
             {

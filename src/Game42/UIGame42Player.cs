@@ -248,15 +248,15 @@ namespace Game42
             }
         }
 
-        void FunnyCountScaleLocal()
+        void EndFlychipsScaleLocal()
         {
             if (m_UIScpH != null)
             {
-                m_UIScpH.FunnyCountScale();
+                m_UIScpH.EndFlychipsScale();
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.FunnyCountScale();
+                m_UIScpV.EndFlychipsScale();
             }
             // Clearing the handle makes WaitForFlychips return after one frame.
             _flychipsSeq = null;
@@ -266,11 +266,11 @@ namespace Game42
         {
             if (m_UIScpH != null)
             {
-                m_UIScpH.FunnyCountScale();
+                m_UIScpH.EndFlychipsScale();
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.FunnyCountScale();
+                m_UIScpV.EndFlychipsScale();
             }
             _flychipsSeq = null;
         }
@@ -352,11 +352,11 @@ namespace Game42
 
             if (m_UIScpH != null)
             {
-                m_UIScpH.FunnyCountScale();
+                m_UIScpH.EndFlychipsScale();
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.FunnyCountScale();
+                m_UIScpV.EndFlychipsScale();
             }
         }
 
@@ -811,11 +811,11 @@ namespace Game42
 
             if (m_CardScpH != null)
             {
-                DoFlySetSeHandler(m_CardScpH, index, parents[0]);
+                DoFlyCard(m_CardScpH, index, parents[0]);
             }
             if (m_CardScpV != null)
             {
-                DoFlySetSeHandler(m_CardScpV, index, parents[1]);
+                DoFlyCard(m_CardScpV, index, parents[1]);
             }
         }
 
@@ -833,27 +833,27 @@ namespace Game42
             if (m_UIScpH != null)
             {
                 m_UIScpH.UpdateBanker(_isD);
-                m_UIScpH.UpdateBankerScale(Color.white);
+                m_UIScpH.UpdateBankerColor(Color.white);
                 m_UIScpH.UpdateRobot(_isRobot, _isMySeat);
                 m_UIScpH.UpdateLack(false);
                 m_UIScpH.UpdateTimer(false);
                 m_UIScpH.UpdateLobbyFlag(_data.willLobby);
                 m_UIScpH.UpdateStandFlag(_data.willStandUp);
 
-                m_UIScpH.FunnyCountScale();
+                m_UIScpH.EndFlychipsScale();
             }
 
             if (m_UIScpV != null)
             {
                 m_UIScpV.UpdateBanker(_isD);
-                m_UIScpV.UpdateBankerScale(Color.white);
+                m_UIScpV.UpdateBankerColor(Color.white);
                 m_UIScpV.UpdateRobot(_isRobot, _isMySeat);
                 m_UIScpV.UpdateLack(false);
                 m_UIScpV.UpdateTimer(false);
                 m_UIScpV.UpdateLobbyFlag(_data.willLobby);
                 m_UIScpV.UpdateStandFlag(_data.willStandUp);
 
-                m_UIScpV.FunnyCountScale();
+                m_UIScpV.EndFlychipsScale();
             }
 
             ClearCardDisplay();
@@ -999,7 +999,7 @@ namespace Game42
             }
         }
 
-        void DoFlySetSeHandler(UIGame42PlayerCard card, Int32 index, Transform ts)
+        void DoFlyCard(UIGame42PlayerCard card, Int32 index, Transform target)
         {
             // The local seat flies the card at that position; other seats use a single card with
             // no index.
@@ -1013,7 +1013,7 @@ namespace Game42
             // The card is parented to the target first so it can be zeroed in the target's space,
             // then moved back under its own parent with its world pose kept. The tweens below then
             // move it from the target back to its slot.
-            uiCard.transform.SetParent(ts);
+            uiCard.transform.SetParent(target);
             uiCard.transform.localPosition = Vector3.zero;
             uiCard.transform.localRotation = Quaternion.identity;
             uiCard.transform.localScale = Vector3.one;

@@ -81,7 +81,7 @@ namespace Game42
             m_Banker.gameObject.SetActive(value);
         }
 
-        public void UpdateBankerScale(Color color)
+        public void UpdateBankerColor(Color color)
         {
             m_Banker.color = color;
         }
@@ -98,7 +98,7 @@ namespace Game42
         /// <summary>
         /// Ends a chip flight: the chips are hidden and the money is back to its size.
         /// </summary>
-        public void FunnyCountScale()
+        public void EndFlychipsScale()
         {
             for (Int32 i = 0; i < m_FlyChips.Length; i++)
             {
