@@ -140,7 +140,7 @@ public class UIBroadcastForVertical : MonoBehaviour
     public void OneYuanLucky(string text)
     {
     }
-    private bool CheckAuth1(ref string str)
+    private bool CheckLuckyId(ref string str)
     {
         bool result = true;
         // 游戏17播放红包内容是通过字符串来传递的，字符串以``结尾为红包id，然后以red为内容
@@ -233,7 +233,7 @@ public class UIBroadcastForVertical : MonoBehaviour
             {
                 return false;
             }
-            if (!this.CheckAuth1(ref text))
+            if (!this.CheckLuckyId(ref text))
             {
                 return false;
             }

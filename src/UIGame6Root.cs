@@ -1053,7 +1053,7 @@ public class UIGame6Root : MonoBehaviour
         mEffectAudioSource.Play();
     }
 
-    void PlayJappyWinSound_2(Game6.UIGame6Chips.enJoppyType type)
+    void PlayJappyWinSound(Game6.UIGame6Chips.enJoppyType type)
     {
         //播放音效
         if(type == Game6.UIGame6Chips.enJoppyType.RoyalFlush)
@@ -1091,19 +1091,19 @@ public class UIGame6Root : MonoBehaviour
 
         if (name.CompareTo("mROYAL") == 0 || name.CompareTo("mROYALf") == 0 || name.CompareTo("ROYAL") == 0 || name.CompareTo("ROYALf") == 0)
         {
-            PlayJappyWinSound_2(Game6.UIGame6Chips.enJoppyType.RoyalFlush);
+            PlayJappyWinSound(Game6.UIGame6Chips.enJoppyType.RoyalFlush);
         }
         else if (name.CompareTo("5K") == 0 || name.CompareTo("5Kf") == 0)
         {
-            PlayJappyWinSound_2(Game6.UIGame6Chips.enJoppyType.FiveOfKind);
+            PlayJappyWinSound(Game6.UIGame6Chips.enJoppyType.FiveOfKind);
         }
         else if (name.CompareTo("mSTR") == 0 || name.CompareTo("mSTRf") == 0 || name.CompareTo("STR") == 0 || name.CompareTo("STRf") == 0)
         {
-            PlayJappyWinSound_2(Game6.UIGame6Chips.enJoppyType.StraightFlush);
+            PlayJappyWinSound(Game6.UIGame6Chips.enJoppyType.StraightFlush);
         }
         else if (name.CompareTo("m4K") == 0 || name.CompareTo("m4Kf") == 0 || name.CompareTo("4K") == 0 || name.CompareTo("4Kf") == 0)
         {
-            PlayJappyWinSound_2(Game6.UIGame6Chips.enJoppyType.FourOfKind);
+            PlayJappyWinSound(Game6.UIGame6Chips.enJoppyType.FourOfKind);
         }
     }
     #endregion
@@ -1728,19 +1728,19 @@ public class UIGame6Root : MonoBehaviour
         EndWinCor = StartCoroutine(WaitShow(sData));
     }
 
-    void ShowJappyWinResult(int crrdValue, int end, long bonus )
+    void ShowJappyWinResult(int cardValue, int end, long bonus )
     {
         mCardPoker.ShowWinImg();
         mSprotPoker.ShowWinImg();
         MonoBehaviour.print("jppy win");
         // A card value of 0 is treated as 1 before the mapping, matching WaitShow.
-        crrdValue = crrdValue == 0 ? 1 : crrdValue;
-        Game6.UIGame6Chips.enJoppyType key = (Game6.UIGame6Chips.enJoppyType)(10 - crrdValue);
+        cardValue = cardValue == 0 ? 1 : cardValue;
+        Game6.UIGame6Chips.enJoppyType key = (Game6.UIGame6Chips.enJoppyType)(10 - cardValue);
         Game6.UIGame6Chips.enJoppyType endv = (Game6.UIGame6Chips.enJoppyType)(10 - end);
         mGameChips.PlayJappyBonus(key, endv, bonus, delegate () {
             // The bonus sound is played from the completion callback, after the chips animation
             // ends.
-            PlayJappyWinSound_2(endv);
+            PlayJappyWinSound(endv);
         });
     }
 
@@ -1766,31 +1766,31 @@ public class UIGame6Root : MonoBehaviour
         mGameChips.SetShadowWin(winValue);
     }
 
-    void ShowOnlyWinResult(long winValue, int crrdValue)
+    void ShowOnlyWinResult(long winValue, int cardValue)
     {
         // 10 minus the card type selects the announcement: 0 is royal flush, 1 is five of a kind,
         // 2 is straight flush and 3 is four of a kind. Any other value plays no announcement.
-        if (10 - crrdValue == 0)
+        if (10 - cardValue == 0)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CARDTYPE_ROYALFLUSH));
         }
-        else if (10 - crrdValue == 1)
+        else if (10 - cardValue == 1)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CARDTYPE_5OFKIND));
         }
-        else if (10 - crrdValue == 2)
+        else if (10 - cardValue == 2)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CARDTYPE_STRAIGHTFLUSH));
         }
-        else if (10 - crrdValue == 3)
+        else if (10 - cardValue == 3)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayShot(LMMonoSingleton<LocManager>.GetInstance().GetVoiceByKey(VoiceKey.SevenPoker_CARDTYPE_4OFKIND));
         }
 
-        // PlayJappyWinSound_2 ignores enum values outside the four bonus types, so ordinary hands
+        // PlayJappyWinSound ignores enum values outside the four bonus types, so ordinary hands
         // play only the chips effect.
-        PlayJappyWinSound_2((Game6.UIGame6Chips.enJoppyType)(10 - crrdValue));
-        mGameChips.SetOnlyWin( winValue, crrdValue );
+        PlayJappyWinSound((Game6.UIGame6Chips.enJoppyType)(10 - cardValue));
+        mGameChips.SetOnlyWin( winValue, cardValue );
     }
 
     void ShowCardHandler(int[] sourcecards, int[] cards)

@@ -85,22 +85,22 @@ namespace Game7
 			}
 		}
 
-		private void HandleWinLoseClick(GameObject gameObject)
+		private void HandleWinLoseClick(GameObject item)
 		{
 			try
 			{
 				int gameType;
 				// A periode that does not parse as an int sends no request.
-				if (int.TryParse(gameObject.transform.Find("text_periode").GetComponent<Text>().text, out gameType))
+				if (int.TryParse(item.transform.Find("text_periode").GetComponent<Text>().text, out gameType))
 				{
-					string str_gameIssue = gameObject.transform.Find("text_type").GetComponent<Text>().text;
-					int num;
+					string gameIssue = item.transform.Find("text_type").GetComponent<Text>().text;
+					int roomId;
 					// Stops before sending when the item name is not an int.
-					if (!int.TryParse(gameObject.transform.name, out num))
+					if (!int.TryParse(item.transform.name, out roomId))
 					{
 						return;
 					}
-					UIGame7Root.Instance.SendHistoryDetail(gameType, str_gameIssue, num);
+					UIGame7Root.Instance.SendHistoryDetail(gameType, gameIssue, roomId);
 				}
 			}
 			catch (Exception ex)
@@ -122,15 +122,15 @@ namespace Game7
 		/// A HistoryData with isAdd false replaces the list, while isAdd true appends to it. Any
 		/// other argument type throws InvalidCastException.
 		/// </summary>
-		public void SetData(object a)
+		public void SetData(object data)
 		{
-			HistoryData b = (HistoryData) a;
-			if (!b.isAdd)
+			HistoryData history = (HistoryData) data;
+			if (!history.isAdd)
 			{
 				ClearAllChild();
 			}
-			WriteData(mContentH, mItemPrefabH, b);
-			WriteData(mContentV, mItemPrefabV, b);
+			WriteData(mContentH, mItemPrefabH, history);
+			WriteData(mContentV, mItemPrefabV, history);
 		}
 
 		/// <summary>
@@ -142,15 +142,15 @@ namespace Game7
 			mContentV.transform.localPosition = Vector2.zero;
 		}
 
-		public void SetHistoryData(object a)
+		public void SetHistoryData(object data)
 		{
-			HistoryData b = (HistoryData) a;
-			if (!b.isAdd)
+			HistoryData history = (HistoryData) data;
+			if (!history.isAdd)
 			{
 				ClearAllChild();
 			}
-			WriteData(mContentH, mItemPrefabH, b);
-			WriteData(mContentV, mItemPrefabV, b);
+			WriteData(mContentH, mItemPrefabH, history);
+			WriteData(mContentV, mItemPrefabV, history);
 		}
 	}
 }

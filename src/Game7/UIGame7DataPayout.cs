@@ -23,13 +23,13 @@ namespace Game7
         [SerializeField]
         private GameObject mItemPrefabV;
 
-        private void CreateItem(float[] a, GameObject b, GameObject c, string d)
+        private void CreateItem(float[] values, GameObject content, GameObject itemPrefab, string kindName)
         {
-            GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(c, b.transform);
-            gameObject.SetActive(true);
+            GameObject item = UnityEngine.Object.Instantiate<GameObject>(itemPrefab, content.transform);
+            item.SetActive(true);
             // The item prefab must hold at least two Text components: the first gets the bet
             // kind's name, the second its value.
-            gameObject.GetComponentsInChildren<Text>()[0].text = d;
+            item.GetComponentsInChildren<Text>()[0].text = kindName;
             string text = string.Empty;
             // Any other CurType leaves the value text empty.
             switch (CurType)
@@ -39,16 +39,16 @@ namespace Game7
                     // The localised template holds "{0}" and "{1}" placeholders, filled by plain
                     // string replacement rather than string.Format, so other braces in the text
                     // are left alone.
-                    text = text.Replace(STR_TYPE_LEFT, string.Concat(a[0], string.Empty));
-                    text = text.Replace(STR_TYPE_RIGHT, string.Concat(a[1], string.Empty));
+                    text = text.Replace(STR_TYPE_LEFT, string.Concat(values[0], string.Empty));
+                    text = text.Replace(STR_TYPE_RIGHT, string.Concat(values[1], string.Empty));
                     break;
                 case PayoutOrLimit.Limit:
                     // Limits are cast to int before formatting, dropping any fraction; for
                     // example, values 10.7 and 500 pass 10 and 500 to GetKg.
-                    text = UIGame7Config.GetKg((int)a[0]) + " - " + UIGame7Config.GetKg((int)a[1]);
+                    text = UIGame7Config.GetKg((int)values[0]) + " - " + UIGame7Config.GetKg((int)values[1]);
                     break;
             }
-            gameObject.GetComponentsInChildren<Text>()[1].text = text;
+            item.GetComponentsInChildren<Text>()[1].text = text;
         }
 
         private void OnDestroy()
@@ -59,42 +59,42 @@ namespace Game7
             mItemPrefabV = null;
         }
 
-        private void WriteData(PayoutData a, GameObject b, GameObject c)
+        private void WriteData(PayoutData data, GameObject content, GameObject itemPrefab)
         {
             // A bet kind gets a row only when its array has exactly two values and the second is
             // non-zero; a null, short or zero-topped entry is skipped, so an empty PayoutData
             // shows no rows.
-            if (a.straight != null && a.straight.Length == 2 && a.straight[1] != 0f)
+            if (data.straight != null && data.straight.Length == 2 && data.straight[1] != 0f)
             {
-                CreateItem(a.straight, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
+                CreateItem(data.straight, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
             }
-            if (a.redblack != null && a.redblack.Length == 2 && a.redblack[1] != 0f)
+            if (data.redblack != null && data.redblack.Length == 2 && data.redblack[1] != 0f)
             {
-                CreateItem(a.redblack, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
+                CreateItem(data.redblack, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
             }
-            if (a.smallbig != null && a.smallbig.Length == 2 && a.smallbig[1] != 0f)
+            if (data.smallbig != null && data.smallbig.Length == 2 && data.smallbig[1] != 0f)
             {
-                CreateItem(a.smallbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
+                CreateItem(data.smallbig, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
             }
-            if (a.evenodd != null && a.evenodd.Length == 2 && a.evenodd[1] != 0f)
+            if (data.evenodd != null && data.evenodd.Length == 2 && data.evenodd[1] != 0f)
             {
-                CreateItem(a.evenodd, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
+                CreateItem(data.evenodd, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
             }
-            if (a.dozen != null && a.dozen.Length == 2 && a.dozen[1] != 0f)
+            if (data.dozen != null && data.dozen.Length == 2 && data.dozen[1] != 0f)
             {
-                CreateItem(a.dozen, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
+                CreateItem(data.dozen, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
             }
-            if (a.head != null && a.head.Length == 2 && a.head[1] != 0f)
+            if (data.head != null && data.head.Length == 2 && data.head[1] != 0f)
             {
-                CreateItem(a.head, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
+                CreateItem(data.head, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
             }
-            if (a.evenoddbig != null && a.evenoddbig.Length == 2 && a.evenoddbig[1] != 0f)
+            if (data.evenoddbig != null && data.evenoddbig.Length == 2 && data.evenoddbig[1] != 0f)
             {
-                CreateItem(a.evenoddbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
+                CreateItem(data.evenoddbig, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
             }
-            if (a.evenoddsmall != null && a.evenoddsmall.Length == 2 && a.evenoddsmall[1] != 0f)
+            if (data.evenoddsmall != null && data.evenoddsmall.Length == 2 && data.evenoddsmall[1] != 0f)
             {
-                CreateItem(a.evenoddsmall, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
+                CreateItem(data.evenoddsmall, content, itemPrefab, LMMonoSingleton<LocManager>.GetInstance().GetText(TextForKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
             }
         }
 
@@ -120,10 +120,10 @@ namespace Game7
         {
         }
 
-        public void SetData(object a)
+        public void SetData(object pageData)
         {
             // Throws InvalidCastException unless the argument is a PayoutData.
-            PayoutData data = (PayoutData)a;
+            PayoutData data = (PayoutData)pageData;
             // Old rows are removed before new ones are added, so calling this again replaces the
             // lists rather than appending to them.
             ClearAllChild();
@@ -131,7 +131,6 @@ namespace Game7
             WriteData(data, mContentV, mItemPrefabV);
         }
 
-        // Nested Types
         public enum PayoutOrLimit
         {
             Payout,

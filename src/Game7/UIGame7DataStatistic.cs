@@ -13,9 +13,9 @@ namespace Game7
             mValueText.text = string.Empty;
         }
 
-        public void SetData(object a)
+        public void SetData(object data)
         {
-            mValueText.text = a.ToString();
+            mValueText.text = data.ToString();
         }
     }
 }

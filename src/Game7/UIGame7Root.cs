@@ -50,13 +50,13 @@ namespace Game7
         /// <summary>
         /// Sends the detail request as a game message of the entered room's game.
         /// </summary>
-        public void SendHistoryDetail(int gameType, string str_gameIssue, int num)
+        public void SendHistoryDetail(int gameType, string gameIssue, int roomId)
         {
             string gameId = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo().gameid;
             HistoryDetailRequest request = new HistoryDetailRequest();
             request.gameType = gameType;
-            request.gameIssue = str_gameIssue;
-            request.roomId = num;
+            request.gameIssue = gameIssue;
+            request.roomId = roomId;
             UIBase.SendMessageWS(_MsgCode.CMD_GAME_MESSAGE, gameId, SUB_HISTORY_DETAIL, JsonUtility.ToJson(request));
         }
 

@@ -543,9 +543,9 @@ namespace PointGame
             }
         }
 
-        public void SetPlayerTalk(bool isBonzi, string msg, UnityEngine.Sprite[] sprites)
+        public void SetPlayerTalk(bool isEmoji, string msg, UnityEngine.Sprite[] sprites)
         {
-            mTalk.ShowMessage(isBonzi, msg, sprites);
+            mTalk.ShowMessage(isEmoji, msg, sprites);
         }
 
         /// <summary>
@@ -1144,9 +1144,9 @@ namespace PointGame
         /// </summary>
         private void SitDownClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterIoad = LobbyManager.GetInstance().GetRoomEnterInfo();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomEnterInfo();
             // The room's limits are read from the fixRoomPrivate JSON of the entered room.
-            DominoProto.FixRoomTexasInfo fixInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(enterIoad.roomInfo.fixRoomPrivate);
+            DominoProto.FixRoomTexasInfo fixInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(enterInfo.roomInfo.fixRoomPrivate);
 
             if (LoginManager.GetInstance().mAccountBaseInfo.coin < fixInfo.minGold)
             {
@@ -1163,7 +1163,7 @@ namespace PointGame
                 UITakeCoinPage ret = tempObj.GetComponent<UITakeCoinPage>();
                 if (ret != null)
                 {
-                    ret.SetTakeCoinPage(lMyGold, fixInfo.minGold, fixInfo.maxGold, enterIoad.gameid, mRoomID, 1, mChairID, true, 0L);
+                    ret.SetTakeCoinPage(lMyGold, fixInfo.minGold, fixInfo.maxGold, enterInfo.gameid, mRoomID, 1, mChairID, true, 0L);
                 }
             }
             // The sit number is taken from the seat object's name. For "PlayerInfo_0 (3)", the

@@ -21,11 +21,11 @@ namespace PointGame
         private const float SHOW_TIME = 3f;
 
         /// <summary>
-        /// With isBonzi the message is the index of the emoji in sprites, otherwise the text.
+        /// With isEmoji the message is the index of the emoji in sprites, otherwise the text.
         /// </summary>
-        public void ShowMessage(bool isBonzi, string msg, Sprite[] sprites)
+        public void ShowMessage(bool isEmoji, string msg, Sprite[] sprites)
         {
-            if (isBonzi)
+            if (isEmoji)
             {
                 mEmojiImage.sprite = sprites[int.Parse(msg)];
             }
@@ -33,8 +33,8 @@ namespace PointGame
             {
                 mMessageText.text = msg;
             }
-            mMessageText.gameObject.SetActive(!isBonzi);
-            mEmojiImage.gameObject.SetActive(isBonzi);
+            mMessageText.gameObject.SetActive(!isEmoji);
+            mEmojiImage.gameObject.SetActive(isEmoji);
 
             if (mShowCor != null)
             {
