@@ -294,7 +294,7 @@ namespace Game42
             _data.playerAction = enTPBetState.enTPBetState_WAIT;
             _data.willLobby = false;
             _data.willStandUp = false;
-            _headIcon = (-1);
+            _headIcon = -1;
             _isMySeat = false;
 
             SetIsRobot(false);
@@ -580,7 +580,7 @@ namespace Game42
             _data.playerAction = enTPBetState.enTPBetState_WAIT;
             _data.willLobby = false;
             _data.willStandUp = false;
-            _headIcon = (-1);
+            _headIcon = -1;
             _isMySeat = false;
 
             SetIsRobot(false);
@@ -790,17 +790,17 @@ namespace Game42
             Initialize();
         }
 
-        public void SetNotHaveDice(Int32[] timedata)
+        public void SetNotHaveDice(Int32[] dice)
         {
             if (m_LackScpH != null)
             {
-                m_LackScpH.ShowTexts(timedata);
+                m_LackScpH.ShowTexts(dice);
             }
             if (m_LackScpV != null)
             {
-                m_LackScpV.ShowTexts(timedata);
+                m_LackScpV.ShowTexts(dice);
             }
-            _data.notHaveDice = timedata;
+            _data.notHaveDice = dice;
         }
 
         public void FlyCard(Int32 index, Transform[] parents)
@@ -1158,7 +1158,7 @@ namespace Game42
             {
                 if (_data == null)
                 {
-                    return (-1);
+                    return -1;
                 }
                 return _data.charId;
             }
